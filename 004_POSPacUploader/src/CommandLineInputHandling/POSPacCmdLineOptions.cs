@@ -1,0 +1,10 @@
+using CommandLine;
+
+namespace POSPacUploader.CommandLineInputHandling
+{
+    public class POSPacCmdLineOptions
+    {
+        [Option("quiet", HelpText = "Verbose Off")]
+        public bool QuietMode { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace POSPacUploader.OperationControl.Models.OperationResultObjects
+{
+    public enum TDUploadStatus
+    {
+        SUCCESS = 0,
+        FAILURE = 1
+    }
+}

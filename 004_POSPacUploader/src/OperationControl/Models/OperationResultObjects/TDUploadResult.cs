@@ -1,0 +1,8 @@
+namespace POSPacUploader.OperationControl.Models.OperationResultObjects
+{
+    public class TDUploadResult
+    {
+        public TDUploadStatus Status;
+        public string Message;
+    }
+}

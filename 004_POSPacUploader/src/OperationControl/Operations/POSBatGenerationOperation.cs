@@ -1,0 +1,391 @@
+using POSPacUploader.EventArguments;
+using POSPacUploader.OperationControl.Events;
+using POSPacUploader.OperationControl.Models;
+using POSPacUploader.POSBatFileGeneration.Models;
+using POSPacUploader.Utils;
+using System;
+using System.IO;
+using Newtonsoft.Json;
+using POSPacUploader.Utils.Interfaces;
+using System.Xml.Serialization;
+using System.Globalization;
+
+namespace POSPacUploader.OperationControl.Operations
+{
+    public class POSBatGenerationOperation : BaseOperation
+    {
+        public POSBatGenerationOperation(OperationWorkflow context)
+        {
+            _operationWorkflowStrategy = context._operationWorkflowStrategy;
+            _operationWorkflowInteractor = context._operationWorkflowInteractor;
+        }
+
+        public override OperationResultArgs Execute()
+        {
+            _nextOperation = (context) => { return new PosbatParseOperation(context); };
+            if (CanSkipOperation(ApplicationUtils.getTypeAsString(this))) {
+                return GetOperationSkippedArgs();
+            }
+
+            // Read the json file
+            string pOSBatGenerationJsonPath = _operationWorkflowInteractor.GetProjectParamsJsonPath();
+            if (!File.Exists(pOSBatGenerationJsonPath))
+            {
+                return new OperationFailedResultArgs
+                {
+                    StatusCode = OperationStatusCode.OPERATION_STATUS_CODE_POSBAT_GENERATION_FAILED,
+                    Message = $"POSBAT Generation JSON file path is invalid",
+                    ShouldUpdateStatus = true
+                };
+            }
+            string contents = _operationWorkflowInteractor.GetFileHandler().ReadContentsFromFile(pOSBatGenerationJsonPath);
+            if (string.IsNullOrEmpty(contents))
+            {
+                return new OperationFailedResultArgs
+                {
+                    StatusCode = OperationStatusCode.OPERATION_STATUS_CODE_POSBAT_GENERATION_FAILED,
+                    Message = $"Invalid json content",
+                    ShouldUpdateStatus = true
+                };
+            }
+            POSBatGenerationParams pOSBatGenerationParams = JsonConvert.DeserializeObject<POSBatGenerationParams>(contents);            
+            _operationWorkflowInteractor.SetPOSBatGenerationParams(pOSBatGenerationParams);
+
+
+            string posFilesDirectory = Path.Combine(pOSBatGenerationParams.ProjectDirectory, "posfiles");
+            string[] pos_files = _operationWorkflowInteractor.GetFileSystemHelper().GetFilesFromDirectory(posFilesDirectory);
+            Array.Sort(pos_files);
+            if (pos_files.Length == 0)
+            {
+                return new OperationFailedResultArgs
+                {
+                    StatusCode = OperationStatusCode.OPERATION_STATUS_CODE_POSBAT_GENERATION_FAILED,
+                    Message = $"No pos files are found",
+                    ShouldUpdateStatus = true
+                };
+            }
+
+            Posbat posbat = _operationWorkflowInteractor.GetPosbat();
+            posbat.POSBatch.Project.Name = pOSBatGenerationParams.ProjectName;
+            posbat.POSBatch.Project.Kernel = pOSBatGenerationParams.Kernel;
+            posbat.POSBatch.Version = pOSBatGenerationParams.Version;
+
+            posbat.POSBatch.Project.Extract.FirstPosFile = pos_files[0];
+            posbat.POSBatch.Project.Extract.LastPosFile = pos_files[pos_files.Length - 1];
+            posbat.POSBatch.Project.Extract.StartTimeTotalSec = pOSBatGenerationParams.StartTimeTotalSec;
+            posbat.POSBatch.Project.Extract.StopTimeTotalSec = pOSBatGenerationParams.StopTimeTotalSec;
+            posbat.POSBatch.Project.Extract.OverrideDefaultAntenna = pOSBatGenerationParams.OverrideDefaultAntenna;
+            posbat.POSBatch.Project.Extract.AntennaManufacturer = pOSBatGenerationParams.AntennaManufacturer;
+            posbat.POSBatch.Project.Extract.AntennaType = pOSBatGenerationParams.AntennaType;
+
+            posbat.POSBatch.Project.Process.GnssMode = GetGNSSModeForPOSBat(pOSBatGenerationParams.ProcessingMode, pOSBatGenerationParams.GnssMode);
+            posbat.POSBatch.Project.Process.GnssNavType = GetGNSSNavTypeForPOSBat(pOSBatGenerationParams.ProcessingMode, pOSBatGenerationParams.GnssMode);
+            posbat.POSBatch.Project.Process.AutoSelectDownload = pOSBatGenerationParams.AutoSelectDownload;
+            posbat.POSBatch.Project.Process.ForceGpsOnly = pOSBatGenerationParams.ForceGpsOnly;
+            posbat.POSBatch.Project.Process.CustomSettings = new ProcessCustomSettings
+            {
+                GnssReceiver = pOSBatGenerationParams.GnssReceiver,
+                ImuContext = pOSBatGenerationParams.ImuContext,
+                IncludeHighRate = pOSBatGenerationParams.IncludeHighRate
+            };
+
+            if (pOSBatGenerationParams.ProcessingMode.Equals("INFUSION_SINGLE_BASE"))
+            {
+                string[] base_station_data_files = _operationWorkflowInteractor.GetFileSystemHelper().GetFilesFromDirectory(pOSBatGenerationParams.Parameters.BaseStationFilesDirectory);
+                if (base_station_data_files.Length == 0)
+                {
+                    return new OperationFailedResultArgs
+                    {
+                        StatusCode = OperationStatusCode.OPERATION_STATUS_CODE_POSBAT_GENERATION_FAILED,
+                        Message = $"No base station files are found",
+                        ShouldUpdateStatus = true
+                    };
+                }
+
+                BatchBaseStationCoordinateInfo batchBaseStationCoordinateInfo = new BatchBaseStationCoordinateInfo
+                {
+                    StationID = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo == null ? "DEFAULT" : pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.StationId,
+                    DataFile = base_station_data_files
+                };
+
+
+                // Used only for single base. Otherwise, set to "false".
+                if (pOSBatGenerationParams.Parameters.BasePosition.Equals("RTX_BASE_POSITION"))
+                {
+                    batchBaseStationCoordinateInfo.UseAvePos = "false";
+                    batchBaseStationCoordinateInfo.UseRtxPos = "true";
+                }
+                else if (pOSBatGenerationParams.Parameters.BasePosition.Equals("AVERAGE_BASE_POSITION"))
+                {
+                    batchBaseStationCoordinateInfo.UseAvePos = "true";
+                    batchBaseStationCoordinateInfo.UseRtxPos = "false";
+                }
+                else if (pOSBatGenerationParams.Parameters.BasePosition.Equals("SET_BASE_POSITION"))
+                {
+                    batchBaseStationCoordinateInfo.UseAvePos = "false";
+                    batchBaseStationCoordinateInfo.UseRtxPos = "false";
+
+                    batchBaseStationCoordinateInfo.Bsci = new Bsci
+                    {
+                        Ellipsoid = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Ellipsoid,
+                        Frame = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Frame
+                    };
+                    batchBaseStationCoordinateInfo.AntHtFromData = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHtFromData;
+                    batchBaseStationCoordinateInfo.AntHt = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHt ?? "0";
+                    batchBaseStationCoordinateInfo.AntHtRefToAPC = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Reference == "APC"? "true" : "false";
+
+                    DateTime epochDate = DateTime.ParseExact(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Epoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    double decimalYear = _operationWorkflowInteractor.GetDateConverter().FromDateTimeToDecimalYear(epochDate);
+                    batchBaseStationCoordinateInfo.Bsci.Epoch = System.Math.Round(decimalYear, 4).ToString();
+
+                    ILatLongConverter converter = _operationWorkflowInteractor.GetLatLongConverter();
+                    string latitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Latitude;
+                    string longitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Longitude;
+                    string[] latitude_arr = latitude.Split(' ');
+                    string[] longitude_arr = longitude.Split(' ');
+
+
+                    if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("DMS"))
+                    {
+                        double converted_latitude = converter.ConvertDMSToDegrees(double.Parse(latitude_arr[1]), double.Parse(latitude_arr[2]), double.Parse(latitude_arr[3]), latitude_arr[0].ToCharArray()[0]);
+                        double converted_longitude = converter.ConvertDMSToDegrees(double.Parse(longitude_arr[1]), double.Parse(longitude_arr[2]), double.Parse(longitude_arr[3]), longitude_arr[0].ToCharArray()[0]);
+                        batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
+                            converter.ConvertDegreeToRadians(converted_latitude),
+                            converter.ConvertDegreeToRadians(converted_longitude),
+                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude)
+                        };
+
+                    }
+                    else if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("Decimal"))
+                    {
+                        batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
+                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(latitude_arr[1]), latitude_arr[0].ToCharArray()[0])),
+                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(longitude_arr[1]), longitude_arr[0].ToCharArray()[0])),
+                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude)
+                        };
+                    }
+
+                }
+
+                if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo != null && pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.isBsciRequired == "true")
+                {
+                    batchBaseStationCoordinateInfo.Bsci = new Bsci
+                    {
+                        Ellipsoid = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Ellipsoid,
+                        Frame = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Frame
+                    };
+                    batchBaseStationCoordinateInfo.AntHtFromData = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHtFromData;
+                    batchBaseStationCoordinateInfo.AntHt = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHt ?? "0";
+                    batchBaseStationCoordinateInfo.AntHtRefToAPC = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Reference == "APC" ? "true" : "false";
+
+                    DateTime epochDate = DateTime.ParseExact(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Epoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    double decimalYear = _operationWorkflowInteractor.GetDateConverter().FromDateTimeToDecimalYear(epochDate);
+                    batchBaseStationCoordinateInfo.Bsci.Epoch = System.Math.Round(decimalYear, 4).ToString();
+
+                    ILatLongConverter converter = _operationWorkflowInteractor.GetLatLongConverter();
+                    string latitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Latitude;
+                    string longitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Longitude;
+                    string[] latitude_arr = latitude.Split(' ');
+                    string[] longitude_arr = longitude.Split(' ');
+
+
+                    if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("DMS"))
+                    {
+                        double converted_latitude = converter.ConvertDMSToDegrees(double.Parse(latitude_arr[1]), double.Parse(latitude_arr[2]), double.Parse(latitude_arr[3]), latitude_arr[0].ToCharArray()[0]);
+                        double converted_longitude = converter.ConvertDMSToDegrees(double.Parse(longitude_arr[1]), double.Parse(longitude_arr[2]), double.Parse(longitude_arr[3]), longitude_arr[0].ToCharArray()[0]);
+                        batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
+                            converter.ConvertDegreeToRadians(converted_latitude),
+                            converter.ConvertDegreeToRadians(converted_longitude),
+                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude)
+                        };
+
+                    }
+                    else if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("Decimal"))
+                    {
+                        batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
+                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(latitude_arr[1]), latitude_arr[0].ToCharArray()[0])),
+                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(longitude_arr[1]), longitude_arr[0].ToCharArray()[0])),
+                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude)
+                        };
+                    }
+                    string[] velneu_arr = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Velneu.Split(' ');
+                    batchBaseStationCoordinateInfo.Bsci.Velneu = new double[] {
+                        double.Parse(velneu_arr[0]),
+                        double.Parse(velneu_arr[1]),
+                        double.Parse(velneu_arr[2])
+                    };
+                    batchBaseStationCoordinateInfo.EnablePlateModelVelocity = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.EnablePlateModelVelocity;
+                    batchBaseStationCoordinateInfo.CoordinateQuality = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.CoordinateQuality;
+                }
+
+                posbat.POSBatch.Project.Process.SingleBaseList = new BatchBaseStationCoordinateInfo[] { batchBaseStationCoordinateInfo };
+            }
+
+            posbat.POSBatch.Project.ExteriorOrientation = new ExteriorOrientation[2];
+            POSPacUploader.POSBatFileGeneration.Models.ExteriorOrientation[] exteriorOrientations = pOSBatGenerationParams.Parameters?.ExteriorOrientation;
+            if (exteriorOrientations != null)
+            {
+                for (int i = 0; i < exteriorOrientations.Length; ++i)
+                {
+                    POSPacUploader.POSBatFileGeneration.Models.ExteriorOrientation custom_inputs = exteriorOrientations[i];
+                    ExteriorOrientation exteriorOrientation = new ExteriorOrientation();
+                    exteriorOrientation.CustomSettings = new CustomSettings
+                    {
+                        PhotoIDFile = custom_inputs.PhotoIDFile,
+                        PhotoIDFormat = custom_inputs.PhotoIDFormat,
+                        OutputFormat = custom_inputs.OutputFormat,
+                        EventNum = custom_inputs.EventNum,
+                        EventTimeShift = custom_inputs.EventTimeShift,
+                        OutputRateInterval = custom_inputs.OutputRateInterval,
+                        LeverX = custom_inputs.LeverX,
+                        LeverY = custom_inputs.LeverY,
+                        LeverZ = custom_inputs.LeverZ,
+                        Tx = custom_inputs.Tx,
+                        Ty = custom_inputs.Ty,
+                        Tz = custom_inputs.Tz,
+                        CoordinateUnits = custom_inputs.CoordinateUnits,
+                        AngleUnits = custom_inputs.AngleUnits,
+                        LatLonUnits = custom_inputs.LatLonUnits,
+                        HeightOptions = custom_inputs.HeightOptions,
+                        Geoid = custom_inputs.Geoid,
+                        HeightOutputWGS84 = custom_inputs.HeightOutputWGS84,
+                        ScaleHeightOutput = custom_inputs.ScaleHeightOutput,
+                        AveGrdHeight = custom_inputs.AveGrdHeight,
+                        ShiftX = custom_inputs.ShiftX,
+                        ShiftY = custom_inputs.ShiftY,
+                        ShiftZ = custom_inputs.ShiftZ,
+                        KappaCardinal = custom_inputs.KappaCardinal,
+                        Grid = custom_inputs.Grid,
+                        Zone = custom_inputs.Zone,
+                        Ellipsoid = custom_inputs.Ellipsoid,
+                        Datum = custom_inputs.Datum,
+                        LocalTransf = custom_inputs.LocalTransf,
+                        InphoProjectVersion = custom_inputs.InphoProjectVersion,
+                        UseNominalInphoRmsValues = custom_inputs.UseNominalInphoRmsValues,
+                        NominalInphoRmsKappa = custom_inputs.NominalInphoRmsKappa,
+                        NominalInphoRmsOmega = custom_inputs.NominalInphoRmsOmega,
+                        NominalInphoRmsPhi = custom_inputs.NominalInphoRmsPhi,
+                        ShapefileType = custom_inputs.ShapefileType,
+                        SocetSetCameraOrientation = custom_inputs.SocetSetCameraOrientation,
+                        SocetSetPositionAccuracyX = custom_inputs.SocetSetPositionAccuracyX,
+                        SocetSetPositionAccuracyY = custom_inputs.SocetSetPositionAccuracyY,
+                        SocetSetPositionAccuracyZ = custom_inputs.SocetSetPositionAccuracyZ,
+                        RealTime = custom_inputs.RealTime,
+                        OutputFile = custom_inputs.OutputFile,
+                        PhotoIDTimeTolerance = custom_inputs.PhotoIDTimeTolerance
+                    };
+                    string targetEpoch = custom_inputs.TargetEpoch;
+                    if (targetEpoch != null)
+                    {
+                        DateTime epochDate = DateTime.ParseExact(targetEpoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                        double decimalYear = _operationWorkflowInteractor.GetDateConverter().FromDateTimeToDecimalYear(epochDate);
+                        exteriorOrientation.CustomSettings.TargetEpoch = System.Math.Round(decimalYear, 4).ToString();
+                    }
+                    RotationObject rotationObject = new RotationObject();
+                    rotationObject.First = new RotationInnerObject
+                    {
+                        Axis = custom_inputs.RotationSequence?.first.axis,
+                        Angle = custom_inputs.RotationSequence?.first.angle
+                    };
+                    rotationObject.Second = new RotationInnerObject
+                    {
+                        Axis = custom_inputs.RotationSequence?.second.axis,
+                        Angle = custom_inputs.RotationSequence?.second.angle
+                    };
+                    rotationObject.Third = new RotationInnerObject
+                    {
+                        Axis = custom_inputs.RotationSequence?.third.axis,
+                        Angle = custom_inputs.RotationSequence?.third.angle
+                    };
+
+                    exteriorOrientation.CustomSettings.RotationSequence = rotationObject;
+                    posbat.POSBatch.Project.ExteriorOrientation[i] = exteriorOrientation;
+                }
+            }
+
+            posbat.POSBatch.Project.Export = new Export[2];            
+            POSPacUploader.POSBatFileGeneration.Models.Export[] exports = pOSBatGenerationParams.Parameters?.Export;
+            if (exports != null) {
+                for (int i = 0; i < exports.Length; ++i) {
+                    POSPacUploader.POSBatFileGeneration.Models.Export custom_inputs = exports[i];
+                    Export export = new Export();
+                    export.CustomSettings = new ExportCustomSettings
+                    {
+                        OutputFile = custom_inputs.OutputFile,
+                        OutputFormat = custom_inputs.OutputFormat,
+                        EventNum = custom_inputs.EventNum,
+                        HeightOptions = custom_inputs.HeightOptions,
+                        RealTime = custom_inputs.RealTime,
+                        Ellipsoid = custom_inputs.Ellipsoid,
+                        Datum = custom_inputs.Datum,
+                        TargetEpoch = custom_inputs.TargetEpoch,
+                        LeverX = custom_inputs.LeverX,
+                        LeverY = custom_inputs.LeverY,
+                        LeverZ = custom_inputs.LeverZ,
+                        Tx = custom_inputs.Tx,
+                        Ty = custom_inputs.Ty,
+                        Tz = custom_inputs.Tz,
+                        CoordinateUnits = custom_inputs.CoordinateUnits,
+                        LatLonUnits = custom_inputs.LatLonUnits,
+                        Grid = custom_inputs.Grid,
+                        Zone = custom_inputs.Zone,
+                        HeightOutputWGS84 = custom_inputs.HeightOutputWGS84,
+                        LocalTransf = custom_inputs.LocalTransf
+                    };
+                    posbat.POSBatch.Project.Export[i] = export;
+                }
+            }
+
+
+            StringWriter stringWriter = null;
+            string xmlText = null;
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(Batch));
+            using (stringWriter = new StringWriter()) {
+                xmlSerializer.Serialize(stringWriter, posbat.POSBatch);
+                xmlText = stringWriter.ToString();
+                xmlText = xmlText.Replace("utf-16", "utf-8");
+            }
+
+            _operationWorkflowInteractor.GetFileHandler().WriteContentsToFile(Path.Combine(pOSBatGenerationParams.ProjectDirectory, pOSBatGenerationParams.ProjectName + ".posbat"), xmlText);
+            _operationWorkflowInteractor.SetPOSBatPath(Path.Combine(pOSBatGenerationParams.ProjectDirectory, pOSBatGenerationParams.ProjectName + ".posbat"));
+            return new OperationCompletedResultArgs {
+                ShouldUpdateStatus = true,
+                StatusCode = OperationStatusCode.OPERATION_STATUS_CODE_POSBAT_GENERATION_SUCCEEDED,
+                NextOperation = _nextOperation
+            };
+        }
+
+        private string GetGNSSModeForPOSBat(string processingMode, string gnssMode) {
+            if (gnssMode.Equals("GNSS_ONLY")) {
+                return "GNSSOnly";
+            } else if (gnssMode.Equals("GNSS_INERTIAL")) {
+                switch (processingMode) {
+                    case "INFUSION_SMART_BASE":
+                        return "INFusion_SmartBase";
+                    case "INFUSION_SINGLE_BASE":
+                        return "INFusion_SingleBase";
+                    case "INFUSION_PPRTX":
+                        return "INFusion_PPRTX";
+                }
+            }
+            return null;
+        }
+
+        private string GetGNSSNavTypeForPOSBat(string processingMode, string gnssMode) {
+            if (gnssMode.Equals("GNSS_ONLY")) {
+                switch (processingMode) {
+                    case "INFUSION_SMART_BASE":
+                        return "POSGNSS2_SmartBase";
+                    case "INFUSION_SINGLE_BASE":
+                        return "POSGNSS2_SingleBase";
+                    case "INFUSION_PPRTX":
+                        return "POSGNSS2_PPRTX";
+                }
+            } else if (gnssMode.Equals("GNSS_INERTIAL")) {
+                return "None";
+            }
+            return null;
+        }
+
+    }
+}

@@ -1,0 +1,16 @@
+using System.Xml.Serialization;
+
+namespace POSPacUploader
+{
+    public class ComputeRTXCoordinates
+    {
+        [XmlElement("BaseStation")]
+        public RtxBaseStation[] BaseStation;
+    }
+
+    public class RtxBaseStation
+    {
+        public string StationId;
+        public string DataFile;
+    }
+}

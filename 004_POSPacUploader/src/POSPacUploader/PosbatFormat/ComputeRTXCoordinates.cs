@@ -1,0 +1,18 @@
+using System;
+using System.Xml.Serialization;
+
+namespace POSPacUploader
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public partial class ComputeRTXCoordinates
+    {
+
+        public uint RTXOrbitMask;
+
+        public uint RTXClockMask;
+
+        public uint RTXFastMode;
+    }
+}

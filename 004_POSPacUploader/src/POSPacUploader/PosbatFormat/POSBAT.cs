@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+
+namespace POSPacUploader
+{
+    public class Posbat
+    {
+        public Batch POSBatch;
+    }
+}

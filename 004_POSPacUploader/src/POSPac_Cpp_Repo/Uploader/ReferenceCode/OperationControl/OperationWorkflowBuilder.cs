@@ -1,0 +1,45 @@
+using POSPacUploader.CommandLineInputHandling;
+using POSPacUploader.OperationControl.Interfaces;
+using POSPacUploader.OperationControl.OperationWorkflows;
+using POSPacUploader.OperationControl.Strategies;
+using POSPacUploader.Utils;
+using System;
+using System.Collections.Generic;
+
+namespace POSPacUploader.OperationControl
+{
+    public class OperationWorkflowBuilder
+    {
+        public IOperationWorkflow BuildOperationWorkflow(POSPacCmdLineOptions options)
+        {
+            if (options == null)
+            {
+                throw new ArgumentNullException("CmdLineOptions is null");
+            }
+
+            Dictionary<string, Func<IOperationWorkflowBuilderStrategy>> WorkflowOptionsMapper = 
+                new Dictionary<string, Func<IOperationWorkflowBuilderStrategy>>
+            {
+                {"VersionWorkflowCmdLineOptions", ()=> { return new VersionWorkflowStrategy(); } },
+                {"UploadWorkflowWithCustomEmailCmdLineOptions", ()=> { return new UploadWorkflowWithCustomEmailStrategy(); } },
+                {"UploadWorkflowWithDefaultEmailCmdLineOptions", ()=> { return new UploadWorkflowWithDefaultEmailStrategy(); } },
+                {"ProjectStatusWorkflowCmdLineOptions", ()=> { return new ProjectStatusWorkflowStrategy(); }},
+                {"InstructionJSONGenerationWorkflowCmdLineOptions", ()=> { return new InstructionJSONGenerationWorkflowStrategy(); }},
+                {"DatasetDownloadWorkflowCmdLineOptions", ()=> { return new DatasetDownloadStrategy(); }}
+            };
+            try
+            {
+                string cmdLineOptionsType = ApplicationUtils.getTypeAsString(options);
+                IOperationWorkflow workflow = WorkflowOptionsMapper[cmdLineOptionsType]().ReturnOperationWorkflow(options);
+                return workflow;
+            }
+            catch(Exception e)
+            {
+                Log.Instance.Error("Unhandled Exception. "+ e.ToString());
+                return null;
+            }
+            
+        }
+        
+    }
+}

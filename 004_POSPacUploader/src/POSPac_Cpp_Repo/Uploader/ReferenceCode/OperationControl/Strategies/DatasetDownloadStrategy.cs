@@ -1,0 +1,14 @@
+using POSPacUploader.CommandLineInputHandling;
+using POSPacUploader.OperationControl.Interfaces;
+using POSPacUploader.OperationControl.OperationWorkflows;
+
+namespace POSPacUploader.OperationControl.Strategies
+{
+    class DatasetDownloadStrategy : IOperationWorkflowBuilderStrategy
+    {
+        public IOperationWorkflow ReturnOperationWorkflow(POSPacCmdLineOptions options)
+        {
+            return new DatasetDownloadWorkflow(options as DatasetDownloadWorkflowCmdLineOptions);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using POSPacUploader.OperationControl.Models;
+using System;
+using System.Collections.Generic;
+
+namespace POSPacUploader.OperationControl.Strategies
+{
+    class InstructionJSONWorkflowGenerationStrategy : IOperationWorkflowStrategy
+    {
+        Dictionary<String, Func<bool>> workFlowOperations;
+        public InstructionJSONWorkflowGenerationStrategy()
+        {
+            workFlowOperations = new Dictionary<string, Func<bool>>
+            {
+                { "PosbatParseOperation", ()=> { return false; } },
+                { "QAQCOperation", ()=> { return false; } },
+                { "InstructionJsonBuildOperation", ()=> { return false; } }
+            };
+        }
+        public bool skipOperation(string operationType)
+        {
+            return workFlowOperations[operationType]();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using POSPacUploader.CommandLineInputHandling;
+using POSPacUploader.OperationControl.Interfaces;
+using POSPacUploader.OperationControl.OperationWorkflows;
+
+namespace POSPacUploader.OperationControl.Strategies
+{
+    class UploadWorkflowWithDefaultEmailStrategy : IOperationWorkflowBuilderStrategy
+    {
+        public IOperationWorkflow ReturnOperationWorkflow(POSPacCmdLineOptions options)
+        {
+            UploadWorkflowWithCustomEmailCmdLineOptions customEmailOptions = new UploadWorkflowWithCustomEmailCmdLineOptions();
+            foreach (var property in typeof(UploadWorkflowCmdLineOptions).GetProperties())
+            {
+                property.SetValue(customEmailOptions, property.GetValue(options));
+            }
+            customEmailOptions.NotificationEmail = "default-email";
+            return new UploadOperationWorkflow(customEmailOptions);
+        }
+    }
+}

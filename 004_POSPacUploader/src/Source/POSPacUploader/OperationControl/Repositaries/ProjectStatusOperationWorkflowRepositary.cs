@@ -1,0 +1,20 @@
+using POSPacUploader.CommandLineInputHandling;
+using POSPacUploader.OperationControl.Models;
+using POSPacUploader.OperationControl.OperationUtils;
+
+namespace POSPacUploader.OperationControl.Repositaries
+{
+    public class ProjectStatusOperationWorkflowRepositary : OperationWorkflowRepositary
+    {
+        public ProjectStatusOperationWorkflowRepositary(ProjectStatusWorkflowCmdLineOptions workflowParams) : base()
+        {
+            _clientId = workflowParams.ClientID;
+            _clientSecret = workflowParams.ClientSecret;
+            _accessToken = workflowParams.Token;
+            _projectId = workflowParams.ProjectID;
+            _downloadPath = workflowParams.DownloadPath;
+            _quietMode = workflowParams.QuietMode;
+            _outputFolderPath = workflowParams.OutputFolderPath;
+        }
+    }
+}

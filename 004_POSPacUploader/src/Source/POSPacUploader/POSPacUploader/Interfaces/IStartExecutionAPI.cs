@@ -1,0 +1,10 @@
+using POSPacUploader.Models;
+using POSPacUploader.API.Models.APIResultObjects;
+
+namespace POSPacUploader.API.Interfaces
+{
+    public interface IStartExecutionAPI
+    {
+        APIResult<StartExecutionResult> StartExecution(IRestClient restClient, string accessToken, StartExecutionRequestParams executionParams);
+    }
+}

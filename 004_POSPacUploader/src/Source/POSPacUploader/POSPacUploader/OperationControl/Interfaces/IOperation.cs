@@ -1,0 +1,9 @@
+using POSPacUploader.EventArguments;
+
+namespace POSPacUploader.OperationControl.Interfaces
+{
+    public interface IOperation
+    {
+        OperationResultArgs Execute();
+    }
+}

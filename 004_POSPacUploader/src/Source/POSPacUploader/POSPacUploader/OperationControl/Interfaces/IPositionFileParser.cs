@@ -1,0 +1,10 @@
+using POSPacUploader.OperationControl.Models.OperationResultObjects;
+
+
+namespace POSPacUploader.OperationControl.Interfaces
+{
+    public interface IPositionFileParser
+    {
+        PositionFileParseResult ParsePositionFile(string filePath);
+    }
+}
