@@ -61,7 +61,7 @@ namespace POSDec
                     }
                     if (relevantMsg)
                     {
-                        item = new Messages.Message(itemID, itemByteCount, allItemBytes);
+                        item = new Items.Messages.Message(itemID, itemByteCount, allItemBytes);
                     }
 
                     if (item != null)

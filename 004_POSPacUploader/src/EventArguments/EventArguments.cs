@@ -1,5 +1,6 @@
 using POSPacUploader.OperationControl.Interfaces;
 using POSPacUploader.OperationControl.Models;
+using POSPacUploader.OperationControl;
 using System;
 
 namespace POSPacUploader.EventArguments

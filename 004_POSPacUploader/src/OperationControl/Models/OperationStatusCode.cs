@@ -1,5 +1,3 @@
-using POSPacUploader.OperationControl.Models.ProjectModels.ReturnObjects;
-using POSPacUploader.OperationControl.Models.ProjectObjects;
 
 namespace POSPacUploader.OperationControl.Models
 {

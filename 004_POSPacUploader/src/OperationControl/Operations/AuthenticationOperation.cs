@@ -1,5 +1,4 @@
 using POSPacUploader.EventArguments;
-using POSPacUploader.OperationControl.Events;
 using POSPacUploader.OperationControl.Interfaces;
 using POSPacUploader.OperationControl.Models;
 using POSPacUploader.Models;

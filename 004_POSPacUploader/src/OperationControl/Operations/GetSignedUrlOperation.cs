@@ -1,6 +1,5 @@
 using System;
 using POSPacUploader.EventArguments;
-using POSPacUploader.OperationControl.Events;
 using POSPacUploader.OperationControl.Interfaces;
 using POSPacUploader.Models;
 using POSPacUploader.Models.ResultObjects;

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 namespace POSPacUploader
 {
-    public class Lidar
+    public partial class Lidar
     {
         public string Type;
         [XmlElement("LidarFile")]

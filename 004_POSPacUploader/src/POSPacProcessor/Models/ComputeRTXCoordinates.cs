@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 namespace POSPacUploader
 {
-    public class ComputeRTXCoordinates
+    public partial class ComputeRTXCoordinates
     {
         [XmlElement("BaseStation")]
         public RtxBaseStation[] BaseStation;

@@ -2,7 +2,7 @@ using System.ComponentModel;
 
 namespace POSPacUploader
 {
-    public class Export
+    public partial class Export
     {
         [DefaultValue(null)] public ExportCustomSettings CustomSettings;
     }

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 namespace POSPacUploader
 {
-    public class ExteriorOrientation
+    public partial class ExteriorOrientation
     {
         public CustomSettings CustomSettings;
     }

@@ -4,7 +4,7 @@ using CommandLine;
 
 namespace POSPacUploader
 {
-    public class Extract
+    public partial class Extract
     {
         public string FirstPosFile;
         public string LastPosFile;

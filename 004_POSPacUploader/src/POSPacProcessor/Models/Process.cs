@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 namespace POSPacUploader
 {
-    public class Process
+    public partial class Process
     {
         public string GnssMode;
         public string GnssNavType;

@@ -7,7 +7,7 @@ namespace POSPacUploader
 
     }
 
-    public class Reports
+    public partial class Reports
     {
         public ReportDef ReportDef;
     }

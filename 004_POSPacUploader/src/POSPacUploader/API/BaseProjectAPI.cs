@@ -1,5 +1,6 @@
 using POSPacUploader.Models.Response;
 using POSPacUploader.Models.ResultObjects;
+using POSPacUploader.Models;
 
 namespace POSPacUploader.API
 {

@@ -24,10 +24,10 @@ namespace POSPacUploader
         /// </summary>
         private void Initialize()
         {
-            var sourceTemplatePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"InstructionFileBuilder\Templates\source-template.json");
+            var sourceTemplatePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "InstructionFileBuilder/Templates/source-template.json");
             _sourceTemplate = File.ReadAllText(sourceTemplatePath);
 
-            var instructionTemplatePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"InstructionFileBuilder\Templates\upload-instructions_template.json");
+            var instructionTemplatePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "InstructionFileBuilder/Templates/upload-instructions_template.json");
             _instructionTemplate = File.ReadAllText(instructionTemplatePath);
         }
 

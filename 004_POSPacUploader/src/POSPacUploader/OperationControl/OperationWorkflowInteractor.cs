@@ -8,8 +8,8 @@ using POSPacUploader.OperationControl.Models.OperationResultObjects;
 using POSPacUploader.POSBatFileGeneration.Models;
 using POSPacUploader.Utils;
 using POSPacUploader.Utils.Interfaces;
-using Batch = POSPacUploader.POSBatFileGeneration.Models.Batch;
-using Extract = POSPacUploader.POSBatFileGeneration.Models.Extract;
+using Batch = POSPacUploader.Batch;
+using Extract = POSPacUploader.Extract;
 using System.IO;
 using POSPacUploader.OperationControl.OperationUtils;
 using POSPacUploader.OperationControl.TDUtils;
@@ -88,12 +88,12 @@ namespace POSPacUploader.OperationControl
 			if (posbat == null) {
 				var posBatToSave = new Posbat {
 					POSBatch = new Batch {
-						Project = new POSPacUploader.POSBatFileGeneration.Models.Project {
+						Project = new POSPacUploader.Project {
 							Name = "Project_" + DateTime.Now.ToString ("yyyyMMddHHmmss"),
 							Kernel = string.Empty,
 							Extract = new Extract (),
 							Process = new Process (),
-							Export = new POSPacUploader.POSBatFileGeneration.Models.Export[]{ },
+							Export = new POSPacUploader.Export[]{ },
 							Reports = new Reports {
 								ReportDef = new ReportDef ()
 							}

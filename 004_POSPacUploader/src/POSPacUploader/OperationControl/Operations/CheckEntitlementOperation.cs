@@ -1,4 +1,3 @@
-using POSPacUploader.API.Requests;
 using POSPacUploader.EventArguments;
 using POSPacUploader.Models;
 using POSPacUploader.OperationControl.Interfaces;

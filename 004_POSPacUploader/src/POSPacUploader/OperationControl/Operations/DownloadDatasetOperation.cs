@@ -1,6 +1,5 @@
 using POSPacUploader.API.Models.APIRequestObjects;
 using POSPacUploader.API.Models.APIResultObjects;
-using POSPacUploader.API.Requests;
 using POSPacUploader.EventArguments;
 using POSPacUploader.Models;
 using POSPacUploader.OperationControl.Interfaces;

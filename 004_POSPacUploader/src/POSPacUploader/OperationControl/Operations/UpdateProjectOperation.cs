@@ -72,7 +72,7 @@ namespace POSPacUploader
                             ProcessingType = gnssMode,
                             isCloudQC = isCloudQC,
                             IsExtractOnly = isExtractOnly,
-                            MissionLocation = positionfileParseResult?.MissionLocation == null? null: new MissionLocation()
+                            MissionLocation = positionfileParseResult?.MissionLocation == null? null: new API.Models.APIRequestObjects.MissionLocation()
                             {
                                 Latitude = positionfileParseResult?.MissionLocation?.Latitude,
                                 Longitude = positionfileParseResult?.MissionLocation?.Longitude,

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using POSDec;
-using POSDec.Data;
 using POSDec.Items;
 using POSDec.Items.Groups;
 using POSDec.Items.Messages;

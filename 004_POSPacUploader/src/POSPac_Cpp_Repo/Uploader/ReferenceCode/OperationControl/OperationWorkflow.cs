@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 using POSPacUploader.API.Models.APIRequestObjects;
-using POSPacUploader.DataHandling;
 using POSPacUploader.OperationControl.Strategies;
 
 namespace POSPacUploader.OperationControl

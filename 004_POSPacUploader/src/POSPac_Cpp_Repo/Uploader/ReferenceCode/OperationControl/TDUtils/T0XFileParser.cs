@@ -20,7 +20,7 @@ namespace POSPacUploader.OperationControl.TDUtils
             tViewExePath = "\"" + tViewExePath + "\"";
             t0XFilePath = "\"" + t0XFilePath + "\"";
 
-            Process commandExecuteProcess = new Process();
+            System.Diagnostics.Process commandExecuteProcess = new System.Diagnostics.Process();
             commandExecuteProcess.StartInfo = new ProcessStartInfo
             {
                 FileName = tViewExePath,

@@ -15,7 +15,7 @@ namespace POSPacUploader.OperationControl.TDUtils
       string applicationPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
       string tdUploadPath = Path.Combine(applicationPath, "Executables\\tdupload\\tdupload.exe");
       string commandArgs = uploadParametersPath + " --upload-file " + projectTarFilePath;
-      Process commandExecuteProcess = new Process();
+      System.Diagnostics.Process commandExecuteProcess = new System.Diagnostics.Process();
       commandExecuteProcess.StartInfo = new ProcessStartInfo
       {
         FileName = tdUploadPath,
