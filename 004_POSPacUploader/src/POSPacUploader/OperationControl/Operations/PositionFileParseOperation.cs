@@ -36,7 +36,7 @@ namespace POSPacUploader.OperationControl.Operations
                 }
                 catch (Exception e)
                 {
-                    Log.Instance.Error("Position file could not be parsed \n " + e);
+                    Log.Instance.Error("Position file could not be parsed: " + e.Message);
                 }
                 _operationWorkflowInteractor.SetPositionFileParseResult(result);
                 _operationWorkflowInteractor.GetProjectFeatureMapper().SetProductModel(result?.ProductModel);

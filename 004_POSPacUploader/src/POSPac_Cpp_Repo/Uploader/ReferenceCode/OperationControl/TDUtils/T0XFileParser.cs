@@ -16,8 +16,7 @@ namespace POSPacUploader.OperationControl.TDUtils
         public PositionFileParseResult ParsePositionFile(string t0XFilePath)
         {
             string applicationPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            string tViewExePath = Path.Combine(applicationPath, "Executables\\tview\\tview.exe");
-            tViewExePath = "\"" + tViewExePath + "\"";
+            string tViewExePath = Path.Combine(applicationPath, "Executables/tview/tview.exe");
             t0XFilePath = "\"" + t0XFilePath + "\"";
 
             System.Diagnostics.Process commandExecuteProcess = new System.Diagnostics.Process();
