@@ -17,7 +17,7 @@ namespace POSDec
 
             List<Item> itemList = new List<Item>();
 
-            System.IO.FileStream groupStream = groupFileInfo.Open(System.IO.FileMode.Open, System.IO.FileAccess.Read);
+            using System.IO.FileStream groupStream = groupFileInfo.Open(System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
             byte[] headerBytes = new byte[4];
 

@@ -1,7 +1,9 @@
 using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Net.Http;
 using System.Text;
 using Xunit;
 
@@ -109,6 +111,92 @@ namespace ScientificComputing.Tests
             var result = ReadResults(folder);
             Assert.Equal("CREATE_PROJECT_FAILED", (string)result["status"]);
             Assert.Contains("Unauthorized", (string)result["message"]);
+        }
+
+        [Fact]
+        public void UploadFromProjectParameters_WritesThePosbat_ThenStopsAtTheEntitlementCheck()
+        {
+            string folder = ProgramRunner.NewTempFolder();
+            Directory.CreateDirectory(Path.Combine(folder, "posfiles"));
+            Directory.CreateDirectory(Path.Combine(folder, "basefiles"));
+            for (int i = 1; i <= 3; i++)
+                File.WriteAllText(Path.Combine(folder, "posfiles", $"m_00{i}.pos"), "position " + i);
+            File.WriteAllText(Path.Combine(folder, "basefiles", "b1.T02"), "base");
+            string json = Path.Combine(folder, "params.json");
+            File.WriteAllText(json, new JObject
+            {
+                ["projectName"] = "JsonProject", ["processingMode"] = "INFUSION_SINGLE_BASE", ["projectDirectory"] = folder, ["gnssMode"] = "GNSS_INERTIAL",
+                ["parameters"] = new JObject
+                {
+                    ["basePosition"] = "SET_BASE_POSITION", ["baseStationFilesDirectory"] = Path.Combine(folder, "basefiles"),
+                    ["baseStationCoordinateInfo"] = new JObject
+                    {
+                        ["stationId"] = "BASE1",
+                        ["bsci"] = new JObject
+                        {
+                            ["frame"] = "ITRF2014", ["epoch"] = "2020-07-02", ["ellipsoid"] = "WGS84", ["reference"] = "APC",
+                            ["posllh"] = new JObject { ["latitude"] = "N 45 30 0", ["longitude"] = "W 73 15 0", ["height"] = "100.5", ["units"] = "DMS" }
+                        }
+                    }
+                }
+            }.ToString());
+
+            var (exitCode, _) = ProgramRunner.Run(_server.Uploader, folder, "-c", "id", "-s", "secret", "-u", "meta", "-j", json, "-o", folder);
+
+            Assert.NotEqual(0, exitCode);
+            Assert.Equal("ENTITLEMENT_CHECK_FAILED", (string)ReadResults(folder)["status"]);
+            var project = System.Xml.Linq.XElement.Load(Path.Combine(folder, "JsonProject.posbat")).Element("Project");
+            Assert.Equal(Path.Combine(folder, "posfiles", "m_001.pos"), (string)project.Element("Extract").Element("FirstPosFile"));
+            Assert.Equal(Path.Combine(folder, "posfiles", "m_003.pos"), (string)project.Element("Extract").Element("LastPosFile"));
+            var singleBase = project.Element("Process").Element("SingleBaseList").Element("BatchBaseStationCoordinateInfo");
+            Assert.Equal(Path.Combine(folder, "basefiles", "b1.T02"), (string)singleBase.Element("DataFile"));
+            Assert.Equal("2020.5", (string)singleBase.Element("Bsci").Element("Epoch"));
+            var posllh = singleBase.Element("Bsci").Element("Posllh").Elements().Select(e => double.Parse(e.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Assert.Equal(45.5 * Math.PI / 180, posllh[0], 12);
+            Assert.Equal(-73.25 * Math.PI / 180, posllh[1], 12);
+            Assert.Equal(100.5, posllh[2]);
+        }
+
+        [Fact]
+        public void ProjectParametersThatAreMissingOrHaveNoPositionFiles_FailPosbatGeneration()
+        {
+            string folder = ProgramRunner.NewTempFolder();
+            var (exitCode, _) = ProgramRunner.Run(_server.Uploader, folder, "-c", "id", "-s", "secret", "-u", "meta", "-j", Path.Combine(folder, "missing.json"), "-o", folder);
+            Assert.NotEqual(0, exitCode);
+            Assert.Equal("POSBAT_GENERATION_FAILED", (string)ReadResults(folder)["status"]);
+
+            folder = ProgramRunner.NewTempFolder();
+            Directory.CreateDirectory(Path.Combine(folder, "posfiles"));
+            string json = Path.Combine(folder, "params.json");
+            File.WriteAllText(json, new JObject { ["projectName"] = "Empty", ["processingMode"] = "INFUSION_PPRTX", ["projectDirectory"] = folder, ["gnssMode"] = "GNSS_INERTIAL" }.ToString());
+            (exitCode, _) = ProgramRunner.Run(_server.Uploader, folder, "-c", "id", "-s", "secret", "-u", "meta", "-j", json, "-o", folder);
+            Assert.NotEqual(0, exitCode);
+            var result = ReadResults(folder);
+            Assert.Equal("POSBAT_GENERATION_FAILED", (string)result["status"]);
+            Assert.Equal("No pos files are found", (string)result["message"]);
+        }
+
+        [Fact]
+        public void UploadOfAnExistingProjectsZip_ReachesTheStandIn_AndTheExtractedFolderIsRemoved()
+        {
+            string projectFolder = ProgramRunner.NewTempFolder();
+            UploaderInstructionJsonTests.WriteProject(projectFolder, processXml: "");
+            string datasetFolder = ProgramRunner.NewTempFolder();
+            string zip = Path.Combine(datasetFolder, "project.zip");
+            ZipFile.CreateFromDirectory(projectFolder, zip);
+            string token = _server.Token();
+            string projectId = (string)_server.Send(HttpMethod.Post, "/api/projects", "{\"name\":\"Existing\",\"userMetaInfoId\":\"meta\"}", token)["data"]["project"]["id"];
+            string folder = ProgramRunner.NewTempFolder();
+
+            var (exitCode, output) = ProgramRunner.Run(_server.Uploader, folder, "-c", "id", "-s", "secret", "-u", "meta", "--pid", projectId, "-z", zip, "-o", folder);
+
+            Assert.True(exitCode == 0, output);
+            Assert.Equal(projectId, (string)ReadResults(folder)["data"]["projectId"]);
+            string input = Path.Combine(_server.DataRoot, projectId, "input");
+            Assert.True(File.Exists(Path.Combine(input, "project.posbat")));
+            Assert.Equal("position data 3", File.ReadAllText(Path.Combine(input, "posFiles", "mission_003.pos")));
+            Assert.False(Directory.Exists(Path.Combine(datasetFolder, projectId + " - Extracted")));
+            Assert.True(File.Exists(zip));
         }
     }
 }

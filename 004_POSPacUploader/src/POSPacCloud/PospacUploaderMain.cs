@@ -69,6 +69,8 @@ namespace POSPacUploader
             OperationWorkflowBuilder operationWorkflowBuilder = new OperationWorkflowBuilder();
 
             IOperationWorkflow operationWorkflow = operationWorkflowBuilder.BuildOperationWorkflow(readCmdLineOptions);
+            if (operationWorkflow == null)
+                return false;
 
             operationWorkflow.InitializeTempDirectory();
             operationWorkflow.BeginWorkflow();

@@ -9,6 +9,6 @@ namespace POSPacUploader
     public partial class ExteriorOrientation
     {
         [XmlAttribute("isReprocessing")]
-        public bool isReprocessing { get { return true; } set { isReprocessing = value; } }
+        public bool isReprocessing { get { return true; } set { } }
     }
 }
