@@ -198,5 +198,46 @@ namespace ScientificComputing.Tests
             Assert.False(Directory.Exists(Path.Combine(datasetFolder, projectId + " - Extracted")));
             Assert.True(File.Exists(zip));
         }
+
+        [Fact]
+        public void StatusAndDownload_OfAnUploadedProject_ReportItAndBringBackItsFiles()
+        {
+            string projectFolder = ProgramRunner.NewTempFolder();
+            string posbat = UploaderInstructionJsonTests.WriteProject(projectFolder, processXml: "");
+            ProgramRunner.Run(_server.Uploader, projectFolder, "-c", "id", "-s", "secret", "-u", "meta", "-b", posbat, "-o", projectFolder);
+            string projectId = (string)ReadResults(projectFolder)["data"]["projectId"];
+            string folder = ProgramRunner.NewTempFolder();
+
+            var (exitCode, output) = ProgramRunner.Run(_server.Uploader, folder, "-c", "id", "-s", "secret", "-q", projectId, "-o", folder);
+
+            Assert.True(exitCode == 0, output);
+            var result = ReadResults(folder);
+            Assert.Equal("SUCCESS", (string)result["status"]);
+            Assert.Equal(projectId, (string)result["data"]["projectId"]);
+            Assert.Equal("TestProject", (string)result["data"]["projectName"]);
+            Assert.Equal("FINISH_UPLOAD_SUCCEEDED", (string)result["data"]["projectStatus"]);
+
+            (exitCode, output) = ProgramRunner.Run(_server.Uploader, folder, "-c", "id", "-s", "secret", "-d", projectId);
+
+            Assert.True(exitCode == 0, output);
+            string downloaded = Path.Combine(folder, projectId);
+            Assert.Equal(projectId, (string)JObject.Parse(File.ReadAllText(Path.Combine(downloaded, projectId + ".json")))["CompleteProjectDetails"]["_id"]);
+            Assert.Equal(File.ReadAllBytes(Path.Combine(projectFolder, "pos", "mission_002.pos")), File.ReadAllBytes(Path.Combine(downloaded, "input", "posFiles", "mission_002.pos")));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(projectFolder, "pos", "mission_003.pos")), File.ReadAllBytes(Path.Combine(downloaded, "input", "posFiles", "mission_003.pos")));
+            Assert.True(File.Exists(Path.Combine(downloaded, "input", "project.posbat")));
+        }
+
+        [Fact]
+        public void StatusOfAProjectTheStandInDoesNotKnow_FailsTheQuery()
+        {
+            string folder = ProgramRunner.NewTempFolder();
+
+            var (exitCode, _) = ProgramRunner.Run(_server.Uploader, folder, "-c", "id", "-s", "secret", "-q", "no-such-project", "-o", folder);
+
+            Assert.NotEqual(0, exitCode);
+            var result = ReadResults(folder);
+            Assert.Equal("QUERY_PROJECT_STATUS_FAILED", (string)result["status"]);
+            Assert.Contains("not found", (string)result["message"]);
+        }
     }
 }

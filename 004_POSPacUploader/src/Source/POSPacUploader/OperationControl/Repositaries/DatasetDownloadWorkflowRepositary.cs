@@ -12,6 +12,7 @@ namespace POSPacUploader.OperationControl.Repositaries
             _accessToken = workflowParams.CommandLineParams.Token;
             _projectId = workflowParams.CommandLineParams.ProjectId;
             _includeOutputFiles = workflowParams.CommandLineParams.IncludeOutput;
+            _quietMode = workflowParams.CommandLineParams.QuietMode;
         }
     }
 }
