@@ -48,6 +48,8 @@ namespace LASSYMBOLSLib
         IEnumLASPoint PointsBegin([In, MarshalAs(UnmanagedType.Interface)] LASDisplayFilter pFilter, [In] bool onlyLayer0, [In] bool recycle);
         [MethodImpl(MethodImplOptions.InternalCall)]
         bool AppendPointEx([In, MarshalAs(UnmanagedType.Interface)] LASComPoint pPoint, bool bChangePDRF, bool bInputHas256Classes);
+        [DispId(1610743834)]
+        LPCube ExtentStr { [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 
     [Guid("80E7D6E7-1375-40B4-8D77-516D3AF40AE6"), TypeIdentifier("a36cd8cf-85fd-42fc-8934-5c492bba3aff", "LASSYMBOLSLib.LASFileVersion")]

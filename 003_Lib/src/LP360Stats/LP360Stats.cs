@@ -292,8 +292,8 @@ namespace LP360Stats
             {
                 // Search for all of the LAS files
                 var lasCol = new Collection();
-                var filePath = Path.GetDirectoryName(filepath);
-                var driveSpec = Path.GetFileName(filepath);
+                var filePath = Directory.Exists(filepath) ? filepath : Path.GetDirectoryName(filepath);
+                var driveSpec = Directory.Exists(filepath) ? "" : Path.GetFileName(filepath);
                 if (Operators.CompareString(driveSpec, "", false) == 0)
                 {
                     driveSpec = "*";
@@ -434,10 +434,10 @@ namespace LP360Stats
                         WriteStats(data, stats, txtWriter);
                     }
                     Console.WriteLine("'" + filepath + "' completed.");
-                    Marshal.ReleaseComObject(iEnum);
+                    if (Marshal.IsComObject(iEnum)) Marshal.ReleaseComObject(iEnum);
                     iEnum = null;
                     pt = null;
-                    Marshal.ReleaseComObject(pLAS);
+                    if (Marshal.IsComObject(pLAS)) Marshal.ReleaseComObject(pLAS);
                     pLAS = null;
                 } // foreach
 
@@ -477,7 +477,7 @@ namespace LP360Stats
                     if (!pLASFiles.AddFile(-1, ref props))
                     {
                         Console.WriteLine("Unable to open '" + filepath + "'");
-                        Marshal.ReleaseComObject(pLASFiles);
+                        if (Marshal.IsComObject(pLASFiles)) Marshal.ReleaseComObject(pLASFiles);
                         return;
                     }
                 } // foreach
@@ -523,8 +523,8 @@ namespace LP360Stats
                 Console.WriteLine("Computing statistics completed.");
 
                 // Release the interfaces
-                Marshal.ReleaseComObject(pLASFiles);
-                Marshal.ReleaseComObject(pStats);
+                if (Marshal.IsComObject(pLASFiles)) Marshal.ReleaseComObject(pLASFiles);
+                if (Marshal.IsComObject(pStats)) Marshal.ReleaseComObject(pStats);
             }
             catch (Exception e)
             {

@@ -3,51 +3,6 @@ namespace LASSYMBOLSLib
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [Guid("440C263F-A2C0-452A-9FB2-A01561C3F030")]
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeIdentifier]
-    public interface IEnumLASPoint
-    {
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        int Next([MarshalAs(UnmanagedType.Interface), Out] out LASComPoint pointarray, [In] int max);
-    }
-
-    [Guid("E544AFF8-F1F5-4F5A-8C5F-5639F258C361")]
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeIdentifier]
-    public interface ILASComPoint : ICoCObject
-    {
-        [DispId(1610743810)]
-        double z { [MethodImpl(MethodImplOptions.InternalCall)] get; }
-    }
-
-    [Guid("BFCE2E46-A0EB-43DF-B837-AEB43C975C34")]
-    [TypeIdentifier]
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ILASDisplayFilter : ICoCObject
-    {
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        void IncludeClassification([In] LASSYMBOLSLib.ASPRSClassification aclass, [In] bool on);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        void IncludeAllClassifications([In] bool on);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        void SetReturnMnemonic([In] LASSYMBOLSLib.LASReturnMnemonic mnemonic);
-    }
-
-    [Guid("0A419AB1-0C30-4C95-8A27-B25BCC3A44D8")]
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeIdentifier]
-    public interface ILASFile : ICoCObject
-    {
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        bool Open([In, MarshalAs(UnmanagedType.BStr)] string path, [In] bool readOnly, [In] bool quickOpen);
-        [DispId(1610743834)]
-        LASSYMBOLSLib.LPCube ExtentStr { [MethodImpl(MethodImplOptions.InternalCall)] get; }
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.Interface)]
-        LASSYMBOLSLib.IEnumLASPoint PointsBegin(
-            [In, MarshalAs(UnmanagedType.Interface)] LASSYMBOLSLib.LASDisplayFilter pFilter,
-            [In] bool onlyLayer0,
-            [In] bool recycle);
-    }
-
     [Guid("23044160-0B80-40FF-A529-37E9017C603A")]
     [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ILASFiles
@@ -84,7 +39,9 @@ namespace LASSYMBOLSLib
         lpfIndexDated = 0x200,
         lpfEntityID = 0x400,
         lpfLASFile = 0x800,
-        lpfLPLASFile = 0x1000
+        lpfLPLASFile = 0x1000,
+        lpfHeader = 0x2000,
+        lpfState = 0x4000
     }
 
     [Guid("31DD5A8C-5CDF-46CA-B004-07FB32980DAD")]
@@ -124,7 +81,11 @@ namespace LASSYMBOLSLib
         HA_ScaleFactor = 0x10000,
         HA_Offset = 0x20000,
         HA_Extent = 0x40000,
-        HA_Filename = 0x80000
+        HA_Filename = 0x80000,
+        lhaFileName = 0x100000,
+        lhaFirstReturnCount = 0x200000,
+        lhaMinZ = 0x400000,
+        lhaMaxZ = 0x800000
     }
 
     [Guid("DE609E4A-DBF0-46AD-8B8C-176FC5A7C699")]
@@ -145,32 +106,6 @@ namespace LASSYMBOLSLib
         lpaGreenBand,
         lpsBlueBand,
         lpsInfrared
-    }
-
-    [Guid("30E24F5C-C209-4C68-9020-1946326B666F")]
-    [TypeIdentifier("a36cd8cf-85fd-42fc-8934-5c492bba3aff", "LASSYMBOLSLib.LASReturnMnemonic")]
-    public enum LASReturnMnemonic
-    {
-        rmNoReturns,
-        rmAllReturns,
-        rmUnknownReturns,
-        rmSingleReturn,
-        rmFirstReturn,
-        rmSecondReturns,
-        rmThirdReturns,
-        rmFourthReturns,
-        rmFifthReturns,
-        rmSixthReturns,
-        rmSeventhReturns,
-        rmFirstofManyReturns,
-        rmMiddleReturns,
-        rmLastReturns,
-        rmLastofManyReturns,
-        rmSecondtoLastReturns,
-        rmThirdtoLastReturns,
-        rmNotFirstReturns,
-        rmNotLastReturns,
-        rmOther
     }
 
     [Guid("D069BA8D-35F8-4B30-8358-593A471968FA")]
@@ -223,6 +158,8 @@ namespace LASSYMBOLSLib
         sumValueMedian = 0x40,
         sumValueVariance = 0x80,
         sumValueConstantZ = 0x100,
-        sumValueMedianZ = 0x200
+        sumValueMedianZ = 0x200,
+        lpsiMinSumMean = 0x400,
+        lpsiMaxStDevRMS = 0x800
     }
 }
