@@ -239,5 +239,29 @@ namespace ScientificComputing.Tests
             Assert.Equal("QUERY_PROJECT_STATUS_FAILED", (string)result["status"]);
             Assert.Contains("not found", (string)result["message"]);
         }
+
+        [Fact]
+        public void UploadOfAT0XRecording_SendsWhatTviewReadsFromIt()
+        {
+            string folder = ProgramRunner.NewTempFolder();
+            Directory.CreateDirectory(Path.Combine(folder, "pos"));
+            File.WriteAllText(Path.Combine(folder, "pos", "rec_001.T04"), @"<?xml version=""1.0""?>
+<brimeto-gps-recording>
+  <receiver><model>APX-18</model><serial>5555</serial><imu-id>12</imu-id><dynamic-model>3</dynamic-model></receiver>
+  <station><start-time>Mon 02 Mar 2026 10:20:30</start-time></station>
+  <observation-data><latitude>45.5</latitude><longitude>-73.5</longitude><height>100.0</height></observation-data>
+</brimeto-gps-recording>");
+            string posbat = Path.Combine(folder, "t0x.posbat");
+            File.WriteAllText(posbat, $"<Batch><Project><Name>T0XProject</Name><Extract><FirstPosFile>{folder}/pos/rec_001.T04</FirstPosFile>" +
+                $"<LastPosFile>{folder}/pos/rec_001.T04</LastPosFile></Extract></Project></Batch>");
+
+            var (exitCode, output) = ProgramRunner.Run(_server.Uploader, folder, "-c", "id", "-s", "secret", "-u", "meta", "-b", posbat, "-o", folder);
+
+            Assert.True(exitCode == 0, output);
+            var details = _server.Get("/api/projects/" + (string)ReadResults(folder)["data"]["projectId"]);
+            Assert.Equal("APX-18_DM3", (string)details["product"]);
+            Assert.Equal("5555", (string)details["serialNumber"]);
+            Assert.Equal("-73.5", (string)details["missionLocation"]["longitude"]);
+        }
     }
 }
