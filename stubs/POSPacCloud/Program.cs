@@ -26,6 +26,7 @@ var projects = new ConcurrentDictionary<string, JsonObject>();
 var entitled = new ConcurrentDictionary<string, bool>();
 var uploadSlots = new ConcurrentDictionary<string, string>();   // file id -> stored file path
 var downloadKeys = new ConcurrentDictionary<string, string>();  // download key -> stored file path
+var partETags = new ConcurrentDictionary<string, string>();     // stored part path -> the ETag it was answered with
 
 IResult Error(int statusCode, string message) =>
     Results.Json(new JsonObject { ["status"] = "error", ["message"] = message }, statusCode: statusCode);
@@ -160,7 +161,10 @@ app.MapPut("/uploads/{id}", async (string id, HttpRequest request, HttpResponse 
     {
         await request.Body.CopyToAsync(memory);
         await File.WriteAllBytesAsync(target, memory.ToArray());
-        response.Headers.ETag = "\"" + Convert.ToHexString(MD5.HashData(memory.ToArray())).ToLowerInvariant() + "\"";
+        string etag = "\"" + Convert.ToHexString(MD5.HashData(memory.ToArray())).ToLowerInvariant() + "\"";
+        if (partNumber != null)
+            partETags[target] = etag;
+        response.Headers.ETag = etag;
     }
     return Results.Ok();
 });
@@ -176,7 +180,7 @@ app.MapPost("/api/execution/assemble", async (HttpRequest request) =>
     foreach (var part in parts)
     {
         string partPath = target + ".part" + (int)part["part_number"];
-        if (!File.Exists(partPath) || "\"" + Convert.ToHexString(MD5.HashData(File.ReadAllBytes(partPath))).ToLowerInvariant() + "\"" != (string)part["etag"])
+        if (!partETags.TryGetValue(partPath, out string etag) || etag != (string)part["etag"])
             return Error(400, "Part " + part["part_number"] + " is missing or its ETag differs");
     }
     using (var assembled = File.Create(target))
@@ -187,6 +191,7 @@ app.MapPost("/api/execution/assemble", async (HttpRequest request) =>
             using (var partStream = File.OpenRead(partPath))
                 await partStream.CopyToAsync(assembled);
             File.Delete(partPath);
+            partETags.TryRemove(partPath, out _);
         }
     }
     return Success("File assembled", new JsonObject());
@@ -224,34 +229,39 @@ app.MapGet("/api/projects/status/{id}", (string id) =>
 
 app.MapPost("/api/projects/browse-path", async (HttpRequest request) =>
 {
-    JsonObject Browse(string folder) => new JsonObject
+    JsonObject Browse(string folder)
     {
-        ["name"] = Path.GetFileName(folder),
-        ["items"] = new JsonObject
+        string[] folders = Directory.GetDirectories(folder).OrderBy(d => d).ToArray();
+        string[] files = Directory.GetFiles(folder).OrderBy(f => f).ToArray();
+        return new JsonObject
         {
-            ["directoryList"] = new JsonObject
+            ["name"] = Path.GetFileName(folder),
+            ["items"] = new JsonObject
             {
-                ["count"] = Directory.GetDirectories(folder).Length,
-                ["directories"] = new JsonArray(Directory.GetDirectories(folder).OrderBy(d => d).Select(d => (JsonNode)Browse(d)).ToArray())
-            },
-            ["fileList"] = new JsonObject
-            {
-                ["count"] = Directory.GetFiles(folder).Length,
-                ["files"] = new JsonArray(Directory.GetFiles(folder).OrderBy(f => f).Select(file =>
+                ["directoryList"] = new JsonObject
                 {
-                    string key = NewKey();
-                    downloadKeys[key] = file;
-                    return (JsonNode)new JsonObject
+                    ["count"] = folders.Length,
+                    ["directories"] = new JsonArray(folders.Select(d => (JsonNode)Browse(d)).ToArray())
+                },
+                ["fileList"] = new JsonObject
+                {
+                    ["count"] = files.Length,
+                    ["files"] = new JsonArray(files.Select(file =>
                     {
-                        ["id"] = key,
-                        ["path"] = Path.GetRelativePath(dataRoot, file).Replace('\\', '/'),
-                        ["size"] = new FileInfo(file).Length,
-                        ["download"] = new JsonObject { ["url"] = BaseUrl(request) + "/downloads/" + key }
-                    };
-                }).ToArray())
+                        string key = NewKey();
+                        downloadKeys[key] = file;
+                        return (JsonNode)new JsonObject
+                        {
+                            ["id"] = key,
+                            ["path"] = Path.GetRelativePath(dataRoot, file).Replace('\\', '/'),
+                            ["size"] = new FileInfo(file).Length,
+                            ["download"] = new JsonObject { ["url"] = BaseUrl(request) + "/downloads/" + key }
+                        };
+                    }).ToArray())
+                }
             }
-        }
-    };
+        };
+    }
 
     var contents = new JsonArray();
     foreach (var directory in (await Body(request))["directoryPaths"]?.AsArray() ?? new JsonArray())

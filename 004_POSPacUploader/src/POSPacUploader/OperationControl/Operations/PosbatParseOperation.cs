@@ -58,7 +58,8 @@ namespace POSPacUploader.OperationControl.Operations
                     custom.UserBaseDatabaseXmlFile, custom.UserBaseServiceXmlFile, custom.UserPublishTemplateXmlFile }
                     .Where(files => files != null).SelectMany(files => files).ToArray());
 
-                string gnssMode = _operationWorkflowInteractor.IsRTXMode() ? "RTX" : _operationWorkflowInteractor.IsExtractOnly() ? "EXTRACT_ONLY" : project.Process.GnssMode;
+                string gnssMode = _operationWorkflowInteractor.IsRTXMode() ? ApplicationConstants.PROCESSING_MODE_RTX
+                    : _operationWorkflowInteractor.IsExtractOnly() ? ApplicationConstants.PROCESSING_MODE_EXTRACT_ONLY : project.Process.GnssMode;
                 _operationWorkflowInteractor.GetProjectFeatureMapper().SetGNSSMode(gnssMode);
                 _operationWorkflowInteractor.GetProjectFeatureMapper().SetGNSSNavType(project.Process?.GnssNavType);
 

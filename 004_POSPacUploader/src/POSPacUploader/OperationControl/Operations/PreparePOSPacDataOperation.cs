@@ -37,8 +37,9 @@ namespace POSPacUploader.OperationControl.Operations
                 string[] posbatFiles = _operationWorkflowInteractor.GetFileSystemHelper().FindFileWithPatternOrExtension(extractedPath, "*.posbat");
                 foreach (string folder in Directory.GetDirectories(extractedPath))
                 {
-                    if (posbatFiles.Length == 0)
-                        posbatFiles = _operationWorkflowInteractor.GetFileSystemHelper().FindFileWithPatternOrExtension(folder, "*.posbat");
+                    if (posbatFiles.Length > 0)
+                        break;
+                    posbatFiles = _operationWorkflowInteractor.GetFileSystemHelper().FindFileWithPatternOrExtension(folder, "*.posbat");
                 }
                 if (posbatFiles.Length == 0)
                     return GetFailedArgs("No POSBAT file found in " + zipPath);
