@@ -25,7 +25,8 @@ namespace ScientificComputing.Tests
                 Path.Combine(CommonData, "LP360", "LP360LicPrefs.xml"), Path.Combine(CommonData, "TalbeTor", "LicPrefs.xml") })
                 _saved[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
             foreach (var path in _saved.Keys)
-                File.Delete(path);
+                if (File.Exists(path))
+                    File.Delete(path);
         }
 
         public void Dispose()
@@ -33,7 +34,10 @@ namespace ScientificComputing.Tests
             foreach (var saved in _saved)
             {
                 if (saved.Value == null)
-                    File.Delete(saved.Key);
+                {
+                    if (File.Exists(saved.Key))
+                        File.Delete(saved.Key);
+                }
                 else
                     File.WriteAllBytes(saved.Key, saved.Value);
             }
