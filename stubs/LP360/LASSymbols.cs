@@ -38,6 +38,7 @@ namespace LASSYMBOLSLib
         int FileCount { get; }
         string GetFileName(int index);
         IEnumLASPoint PointsBegin(int index, LASDisplayFilter filter);
+        LASFle GetFile(int index);
     }
 
     /// <summary>One point of a LAS file, in world coordinates.</summary>
@@ -65,7 +66,12 @@ namespace LASSYMBOLSLib
             IncludeAllClassifications(true);
         }
 
-        public void IncludeClassification(ASPRSClassification aclass, bool on) => _classes[(int)aclass & 0x1F] = on;
+        /// <summary>A class that a LAS 1.2 point can't hold (outside 0-31) selects no point.</summary>
+        public void IncludeClassification(ASPRSClassification aclass, bool on)
+        {
+            if (aclass >= 0 && (int)aclass < _classes.Length)
+                _classes[(int)aclass] = on;
+        }
 
         public void IncludeAllClassifications(bool on) => Array.Fill(_classes, on);
 
@@ -108,6 +114,7 @@ namespace LASSYMBOLSLib
 
         public string FileName { get; private set; }
         public LPCube ExtentStr { get; private set; }
+        public long FirstReturnCount { get; private set; }
 
         public bool Open(string path, bool readOnly, bool quickOpen)
         {
@@ -123,6 +130,7 @@ namespace LASSYMBOLSLib
                     int format = reader.ReadByte();
                     int recordLength = reader.ReadUInt16();
                     uint pointCount = reader.ReadUInt32();
+                    FirstReturnCount = reader.ReadUInt32();
                     if (format > 3)
                         return false;
                     reader.BaseStream.Seek(131, SeekOrigin.Begin);
@@ -207,6 +215,8 @@ namespace LASSYMBOLSLib
         public int FileCount => _files.Count;
 
         public string GetFileName(int index) => _files[index].FileName;
+
+        public LASFle GetFile(int index) => _files[index];
 
         public IEnumLASPoint PointsBegin(int index, LASDisplayFilter filter) => _files[index].PointsBegin(filter, true, true);
     }
