@@ -71,6 +71,11 @@ namespace ScientificComputing.Tests
             Assert.Equal("FileName,PointCount,MinZ,MaxZ,Area,Density", each[0]);
             Assert.Equal(new[] { Path.Combine(folder, "a.las") + ",4,10,30,50.000, .080", Path.Combine(folder, "b.las") + ",2,1,3,8.000, .250" }, each.Skip(1).OrderBy(l => l));
             Assert.Equal(new[] { "FileName,PointCount,MinZ,MaxZ,Area,Density", folder + ",6,1,30,58.000,.103" }, File.ReadAllLines(Path.Combine(folder, "all.txt")));
+
+            // the class filter holds for text too, and a folder's upper-case .LAS files are found
+            File.Move(Path.Combine(folder, "b.las"), Path.Combine(folder, "B.LAS"));
+            ProgramRunner.Run(LP360Stats, folder, "/p", folder, "/s", "a", "/c", "2", "/ft", "ascii", "/o", Path.Combine(folder, "class2.txt"));
+            Assert.Equal(folder + ",4,1,12,58.000,.069", File.ReadAllLines(Path.Combine(folder, "class2.txt"))[1]);
         }
 
         [Fact]
@@ -147,6 +152,11 @@ namespace ScientificComputing.Tests
 
             (_, output) = ProgramRunner.Run(LP360Stats, folder, "/p", folder, "/ft", "ascii", "/o", Path.Combine(folder, "out.txt"));
             Assert.Contains("Cannot find las files in the specified folder", output);
+
+            // a file that can't be opened ends the run, and what was written stays
+            (_, output) = ProgramRunner.Run(LP360Stats, folder, "/f", Path.Combine(folder, "missing.las"), "/ft", "ascii", "/o", Path.Combine(folder, "out.txt"));
+            Assert.Contains("Unable to open", output);
+            Assert.Equal(new[] { "FileName,PointCount,MinZ,MaxZ,Area,Density" }, File.ReadAllLines(Path.Combine(folder, "out.txt")));
         }
     }
 }

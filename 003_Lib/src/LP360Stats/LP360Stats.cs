@@ -112,6 +112,12 @@ namespace LP360Stats
                 // Remove any extra spaces
                 arrArgs[(int)i] = arrArgs[(int)i].Trim();
 
+                // A switch needs a value after it
+                if (i == loopTo && Array.IndexOf(new[] { "/p", "/f", "/s", "/c", "/r", "/g", "/ft", "/o" }, arrArgs[(int)i]) >= 0)
+                {
+                    return null;
+                }
+
                 // Is this a switch?
                 if (Operators.CompareString(arrArgs[(int)i], "/p", false) == 0)
                 {
@@ -304,7 +310,7 @@ namespace LP360Stats
                 // Put all of the LAS files in the collection
                 foreach (FileInfo fi in diParent.GetFiles(driveSpec))
                 {
-                    if (Operators.CompareString(fi.Extension, ".las", false) == 0)
+                    if (Operators.CompareString(fi.Extension, ".las", true) == 0)
                     {
                         lasCol.Add(fi.FullName);
                     }
@@ -353,7 +359,7 @@ namespace LP360Stats
                 }
 
                 // Create the text file
-                var txtWriter = File.CreateText(data.m_outFile);
+                using var txtWriter = File.CreateText(data.m_outFile);
                 WriteHeader(data, txtWriter);
 
                 // Now process the batch of files to get the total point count
@@ -375,6 +381,7 @@ namespace LP360Stats
                     if (pLAS.Open(filepath, true, false) == false)
                     {
                         Console.WriteLine("Unable to open '" + filepath + "'");
+                        if (Marshal.IsComObject(pLAS)) Marshal.ReleaseComObject(pLAS);
                         return;
                     }
 
@@ -393,7 +400,7 @@ namespace LP360Stats
                     long count = 0L;
                     {
                         var withBlock = pLAS;
-                        iEnum = withBlock.PointsBegin(null, true, true);
+                        iEnum = withBlock.PointsBegin((LASSYMBOLSLib.LASDisplayFilter)data.m_pFilter, true, true);
                         hr = iEnum.Next(out pt, 1);
 
                         // Gather all the stats for the points
