@@ -48,7 +48,10 @@ namespace POSDec
 
                     Byte[] allItemBytes = new byte[itemByteCount];
 
-                    groupStream.Read(allItemBytes, 0, itemByteCount);
+                    if (groupStream.ReadAtLeast(allItemBytes, itemByteCount, false) < itemByteCount)
+                    {
+                        break;
+                    }
 
                     Item item = null;
 

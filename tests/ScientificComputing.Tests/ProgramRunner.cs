@@ -34,9 +34,15 @@ namespace ScientificComputing.Tests
             return path;
         }
 
-        public static (int ExitCode, string Output) Run(string dllPath, string workingDirectory, params string[] args)
+        public static (int ExitCode, string Output) Run(string dllPath, string workingDirectory, params string[] args) =>
+            RunUnderCulture(null, dllPath, workingDirectory, args);
+
+        /// <summary>Runs a program with the given culture (LC_ALL), as on a machine set up for it.</summary>
+        public static (int ExitCode, string Output) RunUnderCulture(string culture, string dllPath, string workingDirectory, params string[] args)
         {
             var startInfo = new ProcessStartInfo("dotnet") { WorkingDirectory = workingDirectory, RedirectStandardOutput = true, RedirectStandardError = true };
+            if (culture != null)
+                startInfo.Environment["LC_ALL"] = culture;
             startInfo.ArgumentList.Add(dllPath);
             foreach (string arg in args)
                 startInfo.ArgumentList.Add(arg);

@@ -39,6 +39,15 @@ namespace ScientificComputing.Tests
             _server.BeginOutputReadLine();
             _server.BeginErrorReadLine();
 
+            Uploader = CopyUploader(Url);
+
+            for (int i = 0; i < 100 && Token() == null; i++)
+                Thread.Sleep(200);
+        }
+
+        /// <summary>A copy of the uploader whose POSPacURL setting is the given address.</summary>
+        public static string CopyUploader(string url)
+        {
             string uploaderFolder = ProgramRunner.NewTempFolder();
             string output = ProgramRunner.OutputOf("004_POSPacUploader");
             foreach (string file in Directory.GetFiles(output, "*", SearchOption.AllDirectories))
@@ -48,11 +57,8 @@ namespace ScientificComputing.Tests
                 File.Copy(file, target);
             }
             string config = Path.Combine(uploaderFolder, "POSPacCloud.dll.config");
-            File.WriteAllText(config, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(config), "key=\"POSPacURL\" value=\"[^\"]*\"", "key=\"POSPacURL\" value=\"" + Url + "\""));
-            Uploader = Path.Combine(uploaderFolder, "POSPacCloud.dll");
-
-            for (int i = 0; i < 100 && Token() == null; i++)
-                Thread.Sleep(200);
+            File.WriteAllText(config, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(config), "key=\"POSPacURL\" value=\"[^\"]*\"", "key=\"POSPacURL\" value=\"" + url + "\""));
+            return Path.Combine(uploaderFolder, "POSPacCloud.dll");
         }
 
         public string Token()

@@ -57,7 +57,11 @@ namespace ScientificComputing.Tests
         public void ExtractOnlyUpload_Succeeds_AndTheStandInHoldsThePosbatAndPositionFiles()
         {
             string folder = ProgramRunner.NewTempFolder();
-            string posbat = UploaderInstructionJsonTests.WriteProject(folder, processXml: "");
+            Directory.CreateDirectory(Path.Combine(folder, "lidar"));
+            File.WriteAllText(Path.Combine(folder, "lidar", "strip1.las"), "strip 1");
+            File.WriteAllText(Path.Combine(folder, "lidar", "strip2.las"), "strip 2");
+            string posbat = UploaderInstructionJsonTests.WriteProject(folder, processXml:
+                $"<Lidar><LidarFile>{folder}/lidar/strip1.las</LidarFile><LidarFile>{folder}/lidar/strip2.las</LidarFile></Lidar>");
             // over the 5 MB multipart size: goes up in parts that the stand-in assembles
             var large = new byte[6 * 1024 * 1024 + 123];
             new Random(1).NextBytes(large);
@@ -71,6 +75,8 @@ namespace ScientificComputing.Tests
             string projectId = (string)result["data"]["projectId"];
             string input = Path.Combine(_server.DataRoot, projectId, "input");
             Assert.Contains("<FirstPosFile>posFiles/mission_002.pos</FirstPosFile>", File.ReadAllText(Path.Combine(input, "project.posbat")));
+            Assert.Contains("<LidarFile>Lidar/strip1.las</LidarFile><LidarFile>Lidar/strip2.las</LidarFile>", File.ReadAllText(Path.Combine(input, "project.posbat")));
+            Assert.Equal("strip 2", File.ReadAllText(Path.Combine(input, "Lidar", "strip2.las")));
             Assert.Equal("position data 2", File.ReadAllText(Path.Combine(input, "posFiles", "mission_002.pos")));
             Assert.Equal(large, File.ReadAllBytes(Path.Combine(input, "posFiles", "mission_003.pos")));
             Assert.Equal("FINISH_UPLOAD_SUCCEEDED", (string)_server.Get("/api/projects/status/" + projectId)["data"]["projectStatus"]);
@@ -97,6 +103,24 @@ namespace ScientificComputing.Tests
             Assert.Equal("45.25", (string)details["missionLocation"]["latitude"]);
             Assert.Equal(new DateTimeOffset(2026, 3, 4, 10, 20, 30, TimeSpan.Zero).ToUnixTimeSeconds().ToString(), (string)details["missionTime"]);
             Assert.Equal("SINGLE_BASE", (string)details["processingMode"]);
+        }
+
+        [Fact]
+        public void Upload_ToAServerThatCannotBeReached_FailsAtAuthenticationWithWhy()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string folder = ProgramRunner.NewTempFolder();
+            string posbat = UploaderInstructionJsonTests.WriteProject(folder);
+
+            var (exitCode, _) = ProgramRunner.Run(StandInServer.CopyUploader("http://127.0.0.1:" + port), folder, "-c", "id", "-s", "secret", "-u", "meta", "-b", posbat, "-o", folder);
+
+            Assert.NotEqual(0, exitCode);
+            var result = ReadResults(folder);
+            Assert.Equal("AUTHENTICATION_FAILED", (string)result["status"]);
+            Assert.Contains("127.0.0.1:" + port, (string)result["message"]);
         }
 
         [Fact]
@@ -137,11 +161,14 @@ namespace ScientificComputing.Tests
                             ["frame"] = "ITRF2014", ["epoch"] = "2020-07-02", ["ellipsoid"] = "WGS84", ["reference"] = "APC",
                             ["posllh"] = new JObject { ["latitude"] = "N 45 30 0", ["longitude"] = "W 73 15 0", ["height"] = "100.5", ["units"] = "DMS" }
                         }
-                    }
+                    },
+                    ["exteriorOrientation"] = new JArray(Enumerable.Range(1, 3).Select(i => new JObject { ["outputFile"] = $"eo{i}.txt", ["targetEpoch"] = "2020-07-02" })),
+                    ["export"] = new JArray(Enumerable.Range(1, 3).Select(i => new JObject { ["outputFile"] = $"export{i}.txt" }))
                 }
             }.ToString());
 
-            var (exitCode, _) = ProgramRunner.Run(_server.Uploader, folder, "-c", "id", "-s", "secret", "-u", "meta", "-j", json, "-o", folder);
+            // on a machine whose culture writes decimals with a comma
+            var (exitCode, _) = ProgramRunner.RunUnderCulture("de_DE.UTF-8", _server.Uploader, folder, "-c", "id", "-s", "secret", "-u", "meta", "-j", json, "-o", folder);
 
             Assert.NotEqual(0, exitCode);
             Assert.Equal("ENTITLEMENT_CHECK_FAILED", (string)ReadResults(folder)["status"]);
@@ -155,6 +182,8 @@ namespace ScientificComputing.Tests
             Assert.Equal(45.5 * Math.PI / 180, posllh[0], 12);
             Assert.Equal(-73.25 * Math.PI / 180, posllh[1], 12);
             Assert.Equal(100.5, posllh[2]);
+            Assert.Equal(new[] { "2020.5", "2020.5", "2020.5" }, project.Elements("ExteriorOrientation").Select(e => (string)e.Element("CustomSettings").Element("TargetEpoch")));
+            Assert.Equal(new[] { "export1.txt", "export2.txt", "export3.txt" }, project.Elements("Export").Select(e => (string)e.Element("CustomSettings").Element("OutputFile")));
         }
 
         [Fact]
@@ -238,6 +267,32 @@ namespace ScientificComputing.Tests
             var result = ReadResults(folder);
             Assert.Equal("QUERY_PROJECT_STATUS_FAILED", (string)result["status"]);
             Assert.Contains("not found", (string)result["message"]);
+        }
+
+        [Fact]
+        public void UploadOfARinexFile_SendsItsFirstEpochAndPosition_WhateverTheCulture()
+        {
+            string folder = ProgramRunner.NewTempFolder();
+            Directory.CreateDirectory(Path.Combine(folder, "pos"));
+            // 45 N 75 W on the ellipsoid; the header's first observation is the 1980 placeholder, the epochs a second apart
+            File.WriteAllText(Path.Combine(folder, "pos", "rover.26o"), string.Join("\n",
+                "     3.04           OBSERVATION DATA    M                   RINEX VERSION / TYPE",
+                "  1169238.5574 -4363657.7025  4487348.4089                  APPROX POSITION XYZ",
+                "  1980     1     6     0     0    0.0000000     GPS         TIME OF FIRST OBS",
+                "                                                            END OF HEADER",
+                "> 2026 03 04 10 20 30.5000000  0  8",
+                "> 2026 03 04 10 20 31.5000000  0  8", ""));
+            string posbat = Path.Combine(folder, "rinex.posbat");
+            File.WriteAllText(posbat, $"<Batch><Project><Name>RinexProject</Name><Extract><FirstPosFile>{folder}/pos/rover.26o</FirstPosFile>" +
+                $"<LastPosFile>{folder}/pos/rover.26o</LastPosFile></Extract></Project></Batch>");
+
+            var (exitCode, output) = ProgramRunner.RunUnderCulture("de_DE.UTF-8", _server.Uploader, folder, "-c", "id", "-s", "secret", "-u", "meta", "-b", posbat, "-o", folder);
+
+            Assert.True(exitCode == 0, output);
+            var details = _server.Get("/api/projects/" + (string)ReadResults(folder)["data"]["projectId"]);
+            Assert.Equal(new DateTimeOffset(2026, 3, 4, 10, 20, 30, TimeSpan.Zero).ToUnixTimeSeconds().ToString(), (string)details["missionTime"]);
+            Assert.Equal(45.0, double.Parse((string)details["missionLocation"]["latitude"], System.Globalization.CultureInfo.InvariantCulture), 4);
+            Assert.Equal(-75.0, double.Parse((string)details["missionLocation"]["longitude"], System.Globalization.CultureInfo.InvariantCulture), 4);
         }
 
         [Fact]

@@ -135,7 +135,7 @@ namespace POSPacUploader.OperationControl.Operations
 
                     DateTime epochDate = DateTime.ParseExact(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Epoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
                     double decimalYear = _operationWorkflowInteractor.GetDateConverter().FromDateTimeToDecimalYear(epochDate);
-                    batchBaseStationCoordinateInfo.Bsci.Epoch = System.Math.Round(decimalYear, 4).ToString();
+                    batchBaseStationCoordinateInfo.Bsci.Epoch = System.Math.Round(decimalYear, 4).ToString(CultureInfo.InvariantCulture);
 
                     ILatLongConverter converter = _operationWorkflowInteractor.GetLatLongConverter();
                     string latitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Latitude;
@@ -146,21 +146,21 @@ namespace POSPacUploader.OperationControl.Operations
 
                     if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("DMS"))
                     {
-                        double converted_latitude = converter.ConvertDMSToDegrees(double.Parse(latitude_arr[1]), double.Parse(latitude_arr[2]), double.Parse(latitude_arr[3]), latitude_arr[0].ToCharArray()[0]);
-                        double converted_longitude = converter.ConvertDMSToDegrees(double.Parse(longitude_arr[1]), double.Parse(longitude_arr[2]), double.Parse(longitude_arr[3]), longitude_arr[0].ToCharArray()[0]);
+                        double converted_latitude = converter.ConvertDMSToDegrees(double.Parse(latitude_arr[1], CultureInfo.InvariantCulture), double.Parse(latitude_arr[2], CultureInfo.InvariantCulture), double.Parse(latitude_arr[3], CultureInfo.InvariantCulture), latitude_arr[0].ToCharArray()[0]);
+                        double converted_longitude = converter.ConvertDMSToDegrees(double.Parse(longitude_arr[1], CultureInfo.InvariantCulture), double.Parse(longitude_arr[2], CultureInfo.InvariantCulture), double.Parse(longitude_arr[3], CultureInfo.InvariantCulture), longitude_arr[0].ToCharArray()[0]);
                         batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
                             converter.ConvertDegreeToRadians(converted_latitude),
                             converter.ConvertDegreeToRadians(converted_longitude),
-                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude)
+                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
                         };
 
                     }
                     else if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("Decimal"))
                     {
                         batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
-                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(latitude_arr[1]), latitude_arr[0].ToCharArray()[0])),
-                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(longitude_arr[1]), longitude_arr[0].ToCharArray()[0])),
-                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude)
+                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(latitude_arr[1], CultureInfo.InvariantCulture), latitude_arr[0].ToCharArray()[0])),
+                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(longitude_arr[1], CultureInfo.InvariantCulture), longitude_arr[0].ToCharArray()[0])),
+                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
                         };
                     }
 
@@ -179,7 +179,7 @@ namespace POSPacUploader.OperationControl.Operations
 
                     DateTime epochDate = DateTime.ParseExact(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Epoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
                     double decimalYear = _operationWorkflowInteractor.GetDateConverter().FromDateTimeToDecimalYear(epochDate);
-                    batchBaseStationCoordinateInfo.Bsci.Epoch = System.Math.Round(decimalYear, 4).ToString();
+                    batchBaseStationCoordinateInfo.Bsci.Epoch = System.Math.Round(decimalYear, 4).ToString(CultureInfo.InvariantCulture);
 
                     ILatLongConverter converter = _operationWorkflowInteractor.GetLatLongConverter();
                     string latitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Latitude;
@@ -190,28 +190,28 @@ namespace POSPacUploader.OperationControl.Operations
 
                     if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("DMS"))
                     {
-                        double converted_latitude = converter.ConvertDMSToDegrees(double.Parse(latitude_arr[1]), double.Parse(latitude_arr[2]), double.Parse(latitude_arr[3]), latitude_arr[0].ToCharArray()[0]);
-                        double converted_longitude = converter.ConvertDMSToDegrees(double.Parse(longitude_arr[1]), double.Parse(longitude_arr[2]), double.Parse(longitude_arr[3]), longitude_arr[0].ToCharArray()[0]);
+                        double converted_latitude = converter.ConvertDMSToDegrees(double.Parse(latitude_arr[1], CultureInfo.InvariantCulture), double.Parse(latitude_arr[2], CultureInfo.InvariantCulture), double.Parse(latitude_arr[3], CultureInfo.InvariantCulture), latitude_arr[0].ToCharArray()[0]);
+                        double converted_longitude = converter.ConvertDMSToDegrees(double.Parse(longitude_arr[1], CultureInfo.InvariantCulture), double.Parse(longitude_arr[2], CultureInfo.InvariantCulture), double.Parse(longitude_arr[3], CultureInfo.InvariantCulture), longitude_arr[0].ToCharArray()[0]);
                         batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
                             converter.ConvertDegreeToRadians(converted_latitude),
                             converter.ConvertDegreeToRadians(converted_longitude),
-                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude)
+                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
                         };
 
                     }
                     else if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("Decimal"))
                     {
                         batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
-                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(latitude_arr[1]), latitude_arr[0].ToCharArray()[0])),
-                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(longitude_arr[1]), longitude_arr[0].ToCharArray()[0])),
-                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude)
+                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(latitude_arr[1], CultureInfo.InvariantCulture), latitude_arr[0].ToCharArray()[0])),
+                            converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(longitude_arr[1], CultureInfo.InvariantCulture), longitude_arr[0].ToCharArray()[0])),
+                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
                         };
                     }
                     string[] velneu_arr = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Velneu.Split(' ');
                     batchBaseStationCoordinateInfo.Bsci.Velneu = new double[] {
-                        double.Parse(velneu_arr[0]),
-                        double.Parse(velneu_arr[1]),
-                        double.Parse(velneu_arr[2])
+                        double.Parse(velneu_arr[0], CultureInfo.InvariantCulture),
+                        double.Parse(velneu_arr[1], CultureInfo.InvariantCulture),
+                        double.Parse(velneu_arr[2], CultureInfo.InvariantCulture)
                     };
                     batchBaseStationCoordinateInfo.EnablePlateModelVelocity = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.EnablePlateModelVelocity;
                     batchBaseStationCoordinateInfo.CoordinateQuality = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.CoordinateQuality;
@@ -220,7 +220,7 @@ namespace POSPacUploader.OperationControl.Operations
                 posbat.POSBatch.Project.Process.SingleBaseList = new BatchBaseStationCoordinateInfo[] { batchBaseStationCoordinateInfo };
             }
 
-            posbat.POSBatch.Project.ExteriorOrientation = new ExteriorOrientation[2];
+            posbat.POSBatch.Project.ExteriorOrientation = new ExteriorOrientation[pOSBatGenerationParams.Parameters?.ExteriorOrientation?.Length ?? 2];
             POSPacUploader.POSBatFileGeneration.Models.ExteriorOrientation[] exteriorOrientations = pOSBatGenerationParams.Parameters?.ExteriorOrientation;
             if (exteriorOrientations != null)
             {
@@ -278,7 +278,7 @@ namespace POSPacUploader.OperationControl.Operations
                     {
                         DateTime epochDate = DateTime.ParseExact(targetEpoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
                         double decimalYear = _operationWorkflowInteractor.GetDateConverter().FromDateTimeToDecimalYear(epochDate);
-                        exteriorOrientation.CustomSettings.TargetEpoch = System.Math.Round(decimalYear, 4).ToString();
+                        exteriorOrientation.CustomSettings.TargetEpoch = System.Math.Round(decimalYear, 4).ToString(CultureInfo.InvariantCulture);
                     }
                     RotationObject rotationObject = new RotationObject();
                     rotationObject.First = new RotationInnerObject
@@ -302,7 +302,7 @@ namespace POSPacUploader.OperationControl.Operations
                 }
             }
 
-            posbat.POSBatch.Project.Export = new Export[2];            
+            posbat.POSBatch.Project.Export = new Export[pOSBatGenerationParams.Parameters?.Export?.Length ?? 2];            
             POSPacUploader.POSBatFileGeneration.Models.Export[] exports = pOSBatGenerationParams.Parameters?.Export;
             if (exports != null) {
                 for (int i = 0; i < exports.Length; ++i) {

@@ -1,5 +1,6 @@
 using POSDec.Common;
 using System;
+using System.Globalization;
 using System.Text;
 
 namespace POSDec.Items.Groups
@@ -79,41 +80,41 @@ namespace POSDec.Items.Groups
         public override string ToString()
         {
             StringBuilder builder = new StringBuilder();
-            builder.Append(Latitude);
+            builder.Append(Latitude.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(Longitude);
+            builder.Append(Longitude.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(Altitude);
+            builder.Append(Altitude.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(NorthVelocity);
+            builder.Append(NorthVelocity.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(EastVelocity);
+            builder.Append(EastVelocity.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(DownVelocity);
+            builder.Append(DownVelocity.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(Roll);
+            builder.Append(Roll.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(Pitch);
+            builder.Append(Pitch.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(Heading);
+            builder.Append(Heading.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(WanderAngle);
+            builder.Append(WanderAngle.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(TrackAngle);
+            builder.Append(TrackAngle.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(Speed);
+            builder.Append(Speed.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(LongitudinalAngularRate);
+            builder.Append(LongitudinalAngularRate.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(TransverseAngularRate);
+            builder.Append(TransverseAngularRate.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(DownAngularRate);
+            builder.Append(DownAngularRate.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(LongitudinalAcceleration);
+            builder.Append(LongitudinalAcceleration.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(TransverseAcceleration);
+            builder.Append(TransverseAcceleration.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
-            builder.Append(DownAcceleration);
+            builder.Append(DownAcceleration.ToString(CultureInfo.InvariantCulture));
             builder.Append(POSDecoder.DataDelimiter);
             builder.Append(AlignmentStatus);
             return builder.ToString();

@@ -52,7 +52,7 @@ namespace POSPacUploader.API
                 var webResponse = (HttpWebResponse)request.GetResponse();
                 return GetHttpResponse(webResponse);
             }
-            catch(WebException e)
+            catch(WebException e) when (e.Response != null)
             {
                 return GetHttpResponse((HttpWebResponse)e.Response);
             }
@@ -77,9 +77,9 @@ namespace POSPacUploader.API
                 var webResponse = (HttpWebResponse)request.GetResponse();
                 return GetHttpResponse(webResponse);
             }
-            catch (WebException e)
+            catch (WebException e) when (e.Response != null)
             {
-                throw new Exception(e.Message);
+                return GetHttpResponse((HttpWebResponse)e.Response);
             }
         }
 

@@ -137,7 +137,7 @@ namespace POSPacUploader.API
             {
                 foreach (XmlNode lidarFile in lidarFiles)
                 {
-                    foreach (XmlNode node in lidarFile["LidarFile"])
+                    foreach (XmlNode node in lidarFile.SelectNodes("LidarFile"))
                     {
                         if (node != null)
                         {

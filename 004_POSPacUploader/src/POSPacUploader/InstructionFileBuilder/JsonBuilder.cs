@@ -143,13 +143,13 @@ namespace POSPacUploader
         private PosbatSource GetSourceFromFilePath(string filepath, string sourcefolder, string datagroup)
         {
             var ext = Path.GetExtension(filepath);
-            var filename = Path.GetFileName(filepath).Replace(ext, "");
+            var filename = Path.GetFileNameWithoutExtension(filepath);
 
             return new PosbatSource()
             {
-                AbsolutePath = filepath.Replace(ext, "").Replace('\\', '/'),
+                AbsolutePath = filepath.Substring(0, filepath.Length - ext.Length).Replace('\\', '/'),
                 SourcePath = (sourcefolder + filename).Replace('\\', '/'),
-                Extension = ext.Substring(1).ToUpper(),
+                Extension = ext.TrimStart('.').ToUpper(),
                 Datagroup = datagroup,
             };
         }

@@ -211,7 +211,7 @@ namespace POSPacUploader.OperationControl
 		}
 
 		public string GetCompressedArchiveFileName(){
-			return _repositary.GetUploadParametersFilePath ();
+			return _repositary.GetCompressedArchiveFileName ();
 		}
 
 		public string GetUploadParametersFilePath(){

@@ -38,7 +38,7 @@ namespace POSPacUploader.Utils
 				throw new ArgumentNullException("Path for Trim Directory is null");
 			}
 
-			return path.TrimEnd('/').TrimEnd('\\');
+			return path.TrimEnd('/', '\\');
 		}
 
 		public static string getTypeAsString(dynamic type)

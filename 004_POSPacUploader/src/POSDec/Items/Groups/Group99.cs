@@ -1,5 +1,6 @@
 using POSDec.Common;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -69,36 +70,36 @@ namespace POSDec.Items.Groups
             StringBuilder resultString = new StringBuilder();
 
             // Get the non empty characters in the char array
-            resultString.Append(new string(this.SystemVersion.Where(currChar => currChar != '\0')
-                                                                     .ToArray()));
+            resultString.Append("\"" + new string(this.SystemVersion.Where(currChar => currChar != '\0')
+                                                                     .ToArray()) + "\"");
             resultString.Append(POSDecoder.DataDelimiter);
 
             // Get the non empty characters in the char array
-            resultString.Append(new string(this.PrimaryGNSSVersion.Where(currChar => currChar != '\0')
-                                                           .ToArray()));
+            resultString.Append("\"" + new string(this.PrimaryGNSSVersion.Where(currChar => currChar != '\0')
+                                                           .ToArray()) + "\"");
             resultString.Append(POSDecoder.DataDelimiter);
 
             // Get the non empty characters in the char array
-            resultString.Append(new string(this.SecondaryGNSSVersion.Where(currChar => currChar != '\0')
-                                                           .ToArray()));
+            resultString.Append("\"" + new string(this.SecondaryGNSSVersion.Where(currChar => currChar != '\0')
+                                                           .ToArray()) + "\"");
             resultString.Append(POSDecoder.DataDelimiter);
 
-            resultString.Append(this.TotalHours);
+            resultString.Append(this.TotalHours.ToString(CultureInfo.InvariantCulture));
             resultString.Append(POSDecoder.DataDelimiter);
             resultString.Append(this.NumberOfRuns);
             resultString.Append(POSDecoder.DataDelimiter);
-            resultString.Append(this.AverageLengthOfRun);
+            resultString.Append(this.AverageLengthOfRun.ToString(CultureInfo.InvariantCulture));
             resultString.Append(POSDecoder.DataDelimiter);
-            resultString.Append(this.LongestRun);
+            resultString.Append(this.LongestRun.ToString(CultureInfo.InvariantCulture));
             resultString.Append(POSDecoder.DataDelimiter);
-            resultString.Append(this.CurrentRun);
+            resultString.Append(this.CurrentRun.ToString(CultureInfo.InvariantCulture));
 
             if (!OldVersion)
             {
                 resultString.Append(POSDecoder.DataDelimiter);
                 // Get the non empty characters in the char array
-                resultString.Append(new string(this.ConfigurationOptions.Where(currChar => currChar != '\0')
-                                                                        .ToArray()));
+                resultString.Append("\"" + new string(this.ConfigurationOptions.Where(currChar => currChar != '\0')
+                                                                        .ToArray()) + "\"");
             }
 
             return resultString.ToString();

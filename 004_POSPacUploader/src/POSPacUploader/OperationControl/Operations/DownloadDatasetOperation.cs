@@ -177,6 +177,7 @@ namespace POSPacUploader.OperationControl.Operations
                 Log.Instance.Error("Error Occurred during downloading - " + e.Message);
                 Log.Instance.Info(fileDownloadUrl == null ? null : fileDownloadUrl.Split('?')[0]);
                 Log.Instance.Info(fileDownloadLocation);
+                throw;
             }
         }
     }

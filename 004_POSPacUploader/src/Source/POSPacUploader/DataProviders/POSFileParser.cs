@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using POSDec;
 using POSDec.Items;
@@ -71,9 +72,9 @@ namespace POSPacUploader.OperationControl.OperationUtils
                             case 1:
                                 posfileParseOutcome.MissionLocation = new ProjectMissionLocation()
                                 {
-                                    Latitude = ((Group1)group_data).Latitude.ToString(),
-                                    Longitude = ((Group1)group_data).Longitude.ToString(),
-                                    Altitude = ((Group1)group_data).Altitude.ToString()
+                                    Latitude = ((Group1)group_data).Latitude.ToString(CultureInfo.InvariantCulture),
+                                    Longitude = ((Group1)group_data).Longitude.ToString(CultureInfo.InvariantCulture),
+                                    Altitude = ((Group1)group_data).Altitude.ToString(CultureInfo.InvariantCulture)
                                 };
                                 break;
                             case 4:

@@ -1,6 +1,7 @@
 using POSPacUploader.OperationControl.Interfaces;
 using POSPacUploader.OperationControl.Models.OperationResultObjects;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 
@@ -42,6 +43,7 @@ namespace POSPacUploader.OperationControl.OperationUtils
                             secondObs = line;
                             if (secondObs.Contains("1980") || !isGreaterThanADay(firstObs, secondObs))
                             {
+                                timeOfFirstObs = firstObs;
                                 break;
                             }
                             else
@@ -78,16 +80,20 @@ namespace POSPacUploader.OperationControl.OperationUtils
             string[] tofo = Regex.Split(timeOfFirstObs, "\\s+");
             DateTime unixTime = new DateTime(int.Parse(tofo[1]), int.Parse(tofo[2]),
                 int.Parse(tofo[3]),
-                int.Parse(tofo[4]), int.Parse(tofo[5]), (int)decimal.Parse(tofo[6]));
+                int.Parse(tofo[4]), int.Parse(tofo[5]), (int)decimal.Parse(tofo[6], CultureInfo.InvariantCulture));
             return unixTime.Subtract(new DateTime(1970, 1, 1)).TotalSeconds.ToString();
         }
 
         public ProjectMissionLocation convert_ecef_to_wgs84(string approxPosition)
         {
+            if (approxPosition == null)
+            {
+                return null;
+            }
             string[] ax = Regex.Split(approxPosition, "\\s+");
-            double x = Convert.ToDouble(ax[1]);
-            double y = Convert.ToDouble(ax[2]);
-            double z = Convert.ToDouble(ax[3]);
+            double x = Convert.ToDouble(ax[1], CultureInfo.InvariantCulture);
+            double y = Convert.ToDouble(ax[2], CultureInfo.InvariantCulture);
+            double z = Convert.ToDouble(ax[3], CultureInfo.InvariantCulture);
             double lon = 0, lat = 0, alt = 0;
             double rad = 6378137.0;     //WGS-84 radius
             double e = 8.1819190842622e-2; //WGS-84 eccentricity
@@ -106,7 +112,7 @@ namespace POSPacUploader.OperationControl.OperationUtils
             }
             lon = (lon * 180) / Math.PI;
             lat = (lat * 180) / Math.PI;
-            return new ProjectMissionLocation() { Latitude = lat.ToString(), Longitude = lon.ToString(), Altitude = alt.ToString() };
+            return new ProjectMissionLocation() { Latitude = lat.ToString(CultureInfo.InvariantCulture), Longitude = lon.ToString(CultureInfo.InvariantCulture), Altitude = alt.ToString(CultureInfo.InvariantCulture) };
         }
     }
 }

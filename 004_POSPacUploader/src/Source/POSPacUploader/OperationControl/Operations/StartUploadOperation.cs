@@ -62,33 +62,36 @@ namespace POSPacUploader.OperationControl.Operations
                 var startUploadResult = _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), posbatFileUrl, Path.GetDirectoryName(posbatPath), token);
                 if (startUploadResult.Result.Result != StartUploadStatus.FAILURE)
                 {
-                    if (posFileUrls != null)
+                    if (posFileUrls != null && startUploadResult.Result.Result != StartUploadStatus.FAILURE)
                     {
-                        _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), posFileUrls, posFilesPath, token);
+                        startUploadResult = _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), posFileUrls, posFilesPath, token);
                     }
 
-                    if (baseFileUrls != null)
+                    if (baseFileUrls != null && startUploadResult.Result.Result != StartUploadStatus.FAILURE)
                     {
-                        _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), baseFileUrls, Path.GetDirectoryName(baseFilesPath[0]), token);
+                        startUploadResult = _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), baseFileUrls, Path.GetDirectoryName(baseFilesPath[0]), token);
                     }
                    
-                    if(photoIdFileUrls != null)
+                    if (photoIdFileUrls != null && startUploadResult.Result.Result != StartUploadStatus.FAILURE)
                     {
-                        _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), photoIdFileUrls, Path.GetDirectoryName(photoIdFilesPath[0]), token);
+                        startUploadResult = _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), photoIdFileUrls, Path.GetDirectoryName(photoIdFilesPath[0]), token);
                     }
 
-                    if (lidarFileUrls != null)
+                    if (lidarFileUrls != null && startUploadResult.Result.Result != StartUploadStatus.FAILURE)
                     {
-                        _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), lidarFileUrls, Path.GetDirectoryName(lidarFilesPath[0]), token);
+                        startUploadResult = _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), lidarFileUrls, Path.GetDirectoryName(lidarFilesPath[0]), token);
 
                     }
 
-                    if (customFileUrls != null)
+                    if (customFileUrls != null && startUploadResult.Result.Result != StartUploadStatus.FAILURE)
                     {
-                        _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), customFileUrls, Path.GetDirectoryName(customFilesPath[0]), token);
+                        startUploadResult = _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), customFileUrls, Path.GetDirectoryName(customFilesPath[0]), token);
                     }
 
-                    return new OperationCompletedResultArgs() { ShouldUpdateStatus = true, StatusCode = OperationStatusCode.OPERATION_STATUS_CODE_UPLOAD_SUCCEEDED, NextOperation = _nextOperation };
+                    if (startUploadResult.Result.Result != StartUploadStatus.FAILURE)
+                    {
+                        return new OperationCompletedResultArgs() { ShouldUpdateStatus = true, StatusCode = OperationStatusCode.OPERATION_STATUS_CODE_UPLOAD_SUCCEEDED, NextOperation = _nextOperation };
+                    }
                 }
                 return new OperationFailedResultArgs() { ShouldUpdateStatus = true, StatusCode = OperationStatusCode.OPERATION_STATUS_CODE_UPLOAD_FAILED };
             }

@@ -83,7 +83,7 @@ namespace POSPacUploader.OperationControl.Operations
             string tdCompressExecutablePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Executables\\tdcompress\\tdcompress.exe");
             tdCompressExecutablePath = "\"" + tdCompressExecutablePath + "\"";
 
-            System.Diagnostics.Process process = new System.Diagnostics.Process();
+            using System.Diagnostics.Process process = new System.Diagnostics.Process();
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
             startInfo.FileName = tdCompressExecutablePath;
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
@@ -94,8 +94,9 @@ namespace POSPacUploader.OperationControl.Operations
 
             process.StartInfo = startInfo;
             process.Start();
+            var stdoutReader = process.StandardOutput.ReadToEndAsync();
             string stderr = process.StandardError.ReadToEnd();
-            string stdout = process.StandardOutput.ReadToEnd();
+            string stdout = stdoutReader.Result;
             process.WaitForExit();
             if (!string.IsNullOrEmpty(stderr))
             {

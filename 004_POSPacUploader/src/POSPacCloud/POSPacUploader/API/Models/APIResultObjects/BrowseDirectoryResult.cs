@@ -90,7 +90,7 @@ namespace POSPacUploader.API.Models.APIResultObjects
         public string ExpiresAt { get; set; }
 
         [JsonProperty(propertyName: "size")]
-        public int Size { get; set; }
+        public long Size { get; set; }
 
         [JsonProperty(propertyName: "regions")]
         public string[] Regions { get; set; }

@@ -19,7 +19,7 @@ namespace POSPacUploader.OperationControl.TDUtils
             string tViewExePath = Path.Combine(applicationPath, "Executables/tview/tview.exe");
             t0XFilePath = "\"" + t0XFilePath + "\"";
 
-            System.Diagnostics.Process commandExecuteProcess = new System.Diagnostics.Process();
+            using System.Diagnostics.Process commandExecuteProcess = new System.Diagnostics.Process();
             commandExecuteProcess.StartInfo = new ProcessStartInfo
             {
                 FileName = tViewExePath,

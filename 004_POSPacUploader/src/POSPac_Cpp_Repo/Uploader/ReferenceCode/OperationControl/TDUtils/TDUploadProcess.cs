@@ -14,13 +14,12 @@ namespace POSPacUploader.OperationControl.TDUtils
       TDUploadResult uploadResult = new TDUploadResult();
       string applicationPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
       string tdUploadPath = Path.Combine(applicationPath, "Executables\\tdupload\\tdupload.exe");
-      string commandArgs = uploadParametersPath + " --upload-file " + projectTarFilePath;
-      System.Diagnostics.Process commandExecuteProcess = new System.Diagnostics.Process();
+      using System.Diagnostics.Process commandExecuteProcess = new System.Diagnostics.Process();
       commandExecuteProcess.StartInfo = new ProcessStartInfo
       {
         FileName = tdUploadPath,
         WindowStyle = ProcessWindowStyle.Hidden,
-        Arguments = commandArgs,
+        ArgumentList = { uploadParametersPath, "--upload-file", projectTarFilePath },
         UseShellExecute = false,
         RedirectStandardError = true,
         RedirectStandardOutput = quietMode
@@ -34,7 +33,7 @@ namespace POSPacUploader.OperationControl.TDUtils
       string processStdError = commandExecuteProcess.StandardError.ReadToEnd();
       commandExecuteProcess.WaitForExit();
       
-      if (!string.IsNullOrEmpty(processStdError))
+      if (commandExecuteProcess.ExitCode != 0)
       {
         Log.Instance.Error("TDUpload failed \n" + processStdError);
         uploadResult.Status = TDUploadStatus.FAILURE;
