@@ -23,11 +23,7 @@ namespace ScientificComputing.Tests
 
         public StandInServer()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Url = "http://127.0.0.1:" + port;
+            Url = FreeLoopbackUrl();
             DataRoot = ProgramRunner.NewTempFolder();
 
             var startInfo = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
@@ -43,6 +39,16 @@ namespace ScientificComputing.Tests
 
             for (int i = 0; i < 100 && Token() == null; i++)
                 Thread.Sleep(200);
+        }
+
+        /// <summary>An address on a loopback port that nothing listens on.</summary>
+        public static string FreeLoopbackUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return "http://127.0.0.1:" + port;
         }
 
         /// <summary>A copy of the uploader whose POSPacURL setting is the given address.</summary>

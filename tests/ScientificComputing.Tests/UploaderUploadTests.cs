@@ -108,19 +108,16 @@ namespace ScientificComputing.Tests
         [Fact]
         public void Upload_ToAServerThatCannotBeReached_FailsAtAuthenticationWithWhy()
         {
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            string url = StandInServer.FreeLoopbackUrl();
             string folder = ProgramRunner.NewTempFolder();
             string posbat = UploaderInstructionJsonTests.WriteProject(folder);
 
-            var (exitCode, _) = ProgramRunner.Run(StandInServer.CopyUploader("http://127.0.0.1:" + port), folder, "-c", "id", "-s", "secret", "-u", "meta", "-b", posbat, "-o", folder);
+            var (exitCode, _) = ProgramRunner.Run(StandInServer.CopyUploader(url), folder, "-c", "id", "-s", "secret", "-u", "meta", "-b", posbat, "-o", folder);
 
             Assert.NotEqual(0, exitCode);
             var result = ReadResults(folder);
             Assert.Equal("AUTHENTICATION_FAILED", (string)result["status"]);
-            Assert.Contains("127.0.0.1:" + port, (string)result["message"]);
+            Assert.Contains(new Uri(url).Authority, (string)result["message"]);
         }
 
         [Fact]

@@ -62,7 +62,7 @@ namespace POSPacUploader.OperationControl.Operations
                 var startUploadResult = _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), posbatFileUrl, Path.GetDirectoryName(posbatPath), token);
                 if (startUploadResult.Result.Result != StartUploadStatus.FAILURE)
                 {
-                    if (posFileUrls != null && startUploadResult.Result.Result != StartUploadStatus.FAILURE)
+                    if (posFileUrls != null)
                     {
                         startUploadResult = _operationWorkflowInteractor.GetStartUploadAPI().StartUpload(new RestClient(), posFileUrls, posFilesPath, token);
                     }
