@@ -1,6 +1,5 @@
 namespace LASSYMBOLSLib
 {
-    using System;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
@@ -26,7 +25,7 @@ namespace LASSYMBOLSLib
     public interface ILASDisplayFilter : ICoCObject
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
-        void IncludeClassification([In] LASSYMBOLSLib.ASPRSClassification aclass, [In] bool on);
+        void IncludeClassification([In] ASPRSClassification aclass, [In] bool on);
         [MethodImpl(MethodImplOptions.InternalCall)]
         void IncludeAllClassifications([In] bool on);
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -48,7 +47,7 @@ namespace LASSYMBOLSLib
         IEnumLASPoint PointsBegin([In, MarshalAs(UnmanagedType.Interface)] LASDisplayFilter pFilter, [In] bool onlyLayer0, [In] bool recycle);
         [MethodImpl(MethodImplOptions.InternalCall)]
         bool AppendPointEx([In, MarshalAs(UnmanagedType.Interface)] LASComPoint pPoint, bool bChangePDRF, bool bInputHas256Classes);
-        [DispId(1610743834)]
+        [DispId(0x6002001A)]
         LPCube ExtentStr { [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 
