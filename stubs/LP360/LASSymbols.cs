@@ -1,6 +1,6 @@
 // Stand-in for LP360's COM classes (LASSYMBOLSLib), which can't run here: plain managed classes with the coclass
 // names that LP360Stats creates, and the LP360 declarations that nothing else holds, with only the members the
-// project calls. LASFle reads real LAS 1.2 files (point formats 0 to 3); LASFiles opens each file it is given and
+// project calls. LASFile reads real LAS 1.2 files (point formats 0 to 3); LASFiles opens each file it is given and
 // enumerates their points; LASDisplayFilter keeps the classes and the return mnemonic it is told.
 using System;
 using System.Collections.Generic;
@@ -38,7 +38,7 @@ namespace LASSYMBOLSLib
         int FileCount { get; }
         string GetFileName(int index);
         IEnumLASPoint PointsBegin(int index, LASDisplayFilter filter);
-        LASFle GetFile(int index);
+        LASFile GetFile(int index);
     }
 
     /// <summary>One point of a LAS file, in world coordinates.</summary>
@@ -108,7 +108,7 @@ namespace LASSYMBOLSLib
     }
 
     /// <summary>A LAS 1.2 file (point formats 0 to 3), read whole when opened.</summary>
-    public class LASFle : ILASFile
+    public class LASFile : ILASFile
     {
         private readonly List<LASComPoint> _points = new List<LASComPoint>();
 
@@ -201,11 +201,11 @@ namespace LASSYMBOLSLib
 
     public class LASFiles : ILASFiles, IPointEnumerator
     {
-        private readonly List<LASFle> _files = new List<LASFle>();
+        private readonly List<LASFile> _files = new List<LASFile>();
 
         public bool AddFile(int index, ref LASFileProperties pFileProps)
         {
-            var file = new LASFle();
+            var file = new LASFile();
             if (!file.Open(pFileProps.FileName, true, false))
                 return false;
             _files.Insert(index < 0 || index > _files.Count ? _files.Count : index, file);
@@ -216,7 +216,7 @@ namespace LASSYMBOLSLib
 
         public string GetFileName(int index) => _files[index].FileName;
 
-        public LASFle GetFile(int index) => _files[index];
+        public LASFile GetFile(int index) => _files[index];
 
         public IEnumLASPoint PointsBegin(int index, LASDisplayFilter filter) => _files[index].PointsBegin(filter, true, true);
     }

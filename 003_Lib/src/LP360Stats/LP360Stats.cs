@@ -57,10 +57,8 @@ namespace LP360Stats
             // Are we in 64 bit?
             if (Marshal.SizeOf(typeof(IntPtr)) == 8)
             {
-                {
-                    appBit = "64 bit";
-                }
-            } // End If
+                appBit = "64 bit";
+            }
 
             Console.WriteLine("");
             Console.WriteLine("Usage Instructions for LP360Stats - " + appBit + " (GarnoNo Group, Inc. 2019)");
@@ -107,31 +105,31 @@ namespace LP360Stats
             var data = new CmdData();
 
             // Cycle through all the variables and set as needed
-            for (long i = Information.LBound(arrArgs, 1), loopTo = Information.UBound(arrArgs, 1); i <= loopTo; i++)
+            for (int i = Information.LBound(arrArgs, 1), loopTo = Information.UBound(arrArgs, 1); i <= loopTo; i++)
             {
                 // Remove any extra spaces
-                arrArgs[(int)i] = arrArgs[(int)i].Trim();
+                arrArgs[i] = arrArgs[i].Trim();
 
                 // A switch needs a value after it
-                if (i == loopTo && Array.IndexOf(new[] { "/p", "/f", "/s", "/c", "/r", "/g", "/ft", "/o" }, arrArgs[(int)i]) >= 0)
+                if (i == loopTo && Array.IndexOf(new[] { "/p", "/f", "/s", "/c", "/r", "/g", "/ft", "/o" }, arrArgs[i]) >= 0)
                 {
                     return null;
                 }
 
                 // Is this a switch?
-                if (Operators.CompareString(arrArgs[(int)i], "/p", false) == 0)
+                if (Operators.CompareString(arrArgs[i], "/p", false) == 0)
                 {
                     data.m_isFolder = true;
-                    data.m_Path = arrArgs[(int)(i + 1L)];
+                    data.m_Path = arrArgs[i + 1];
                 }
-                else if (Operators.CompareString(arrArgs[(int)i], "/f", false) == 0)
+                else if (Operators.CompareString(arrArgs[i], "/f", false) == 0)
                 {
                     data.m_isFolder = false;
-                    data.m_Path = arrArgs[(int)(i + 1L)];
+                    data.m_Path = arrArgs[i + 1];
                 }
-                else if (Operators.CompareString(arrArgs[(int)i], "/s", false) == 0)
+                else if (Operators.CompareString(arrArgs[i], "/s", false) == 0)
                 {
-                    if (Operators.CompareString(arrArgs[(int)(i + 1L)], "a", false) == 0)
+                    if (Operators.CompareString(arrArgs[i + 1], "a", false) == 0)
                     {
                         data.m_asGroup = true;
                     }
@@ -140,10 +138,10 @@ namespace LP360Stats
                         data.m_asGroup = false;
                     }
                 }
-                else if (Operators.CompareString(arrArgs[(int)i], "/c", false) == 0)
+                else if (Operators.CompareString(arrArgs[i], "/c", false) == 0)
                 {
                     // Are we looking for a specific class?
-                    string[] delimClasses = arrArgs[(int)(i + 1L)].Split(',');
+                    string[] delimClasses = arrArgs[i + 1].Split(',');
                     if (Information.UBound(delimClasses, 1) == Information.LBound(delimClasses, 1))
                     {
                         if (Operators.CompareString(delimClasses[Information.LBound(delimClasses, 1)], "*", false) != 0)
@@ -156,13 +154,13 @@ namespace LP360Stats
                     {
                         data.m_pFilter.IncludeAllClassifications(false);
 
-                        for (long cls = Information.LBound(delimClasses, 1), loopTo1 = Information.UBound(delimClasses, 1); cls <= loopTo1; cls++)
-                            data.m_pFilter.IncludeClassification((LASSYMBOLSLib.ASPRSClassification)Conversions.ToInteger(delimClasses[(int)cls]), true);
+                        for (int cls = Information.LBound(delimClasses, 1), loopTo1 = Information.UBound(delimClasses, 1); cls <= loopTo1; cls++)
+                            data.m_pFilter.IncludeClassification((LASSYMBOLSLib.ASPRSClassification)Conversions.ToInteger(delimClasses[cls]), true);
                     }
                 }
-                else if (Operators.CompareString(arrArgs[(int)i], "/r", false) == 0)
+                else if (Operators.CompareString(arrArgs[i], "/r", false) == 0)
                 {
-                    string retStr = Strings.UCase(arrArgs[(int)(i + 1L)]);
+                    string retStr = Strings.UCase(arrArgs[i + 1]);
                     if (Operators.CompareString(retStr, "ALL", false) == 0)
                     {
                         data.m_pFilter.SetReturnMnemonic(LASSYMBOLSLib.LASReturnMnemonic.rmAllReturns);
@@ -232,26 +230,26 @@ namespace LP360Stats
                         data.m_pFilter.SetReturnMnemonic(LASSYMBOLSLib.LASReturnMnemonic.rmThirdtoLastReturns);
                     }
                 }
-                else if (Operators.CompareString(arrArgs[(int)i], "/g", false) == 0)
+                else if (Operators.CompareString(arrArgs[i], "/g", false) == 0)
                 {
                     data.m_grpByAtt = true;
-                    if (Operators.CompareString(arrArgs[(int)(i + 1L)], "c", false) == 0)
+                    if (Operators.CompareString(arrArgs[i + 1], "c", false) == 0)
                     {
                         data.m_grpAtt = LASSYMBOLSLib.LASPointAttributes.lpaClassification;
                     }
-                    else if (Operators.CompareString(arrArgs[(int)(i + 1L)], "ps", false) == 0)
+                    else if (Operators.CompareString(arrArgs[i + 1], "ps", false) == 0)
                     {
                         data.m_grpAtt = LASSYMBOLSLib.LASPointAttributes.lpaPointSource;
                     }
-                    else if (Operators.CompareString(arrArgs[(int)(i + 1L)], "rn", false) == 0)
+                    else if (Operators.CompareString(arrArgs[i + 1], "rn", false) == 0)
                     {
                         data.m_grpAtt = LASSYMBOLSLib.LASPointAttributes.lpaReturn;
                     }
-                    else if (Operators.CompareString(arrArgs[(int)(i + 1L)], "nr", false) == 0)
+                    else if (Operators.CompareString(arrArgs[i + 1], "nr", false) == 0)
                     {
                         data.m_grpAtt = LASSYMBOLSLib.LASPointAttributes.lpaNumReturns;
                     }
-                    else if (Operators.CompareString(arrArgs[(int)(i + 1L)], "ud", false) == 0)
+                    else if (Operators.CompareString(arrArgs[i + 1], "ud", false) == 0)
                     {
                         data.m_grpAtt = LASSYMBOLSLib.LASPointAttributes.lpaUserData;
                     }
@@ -260,24 +258,24 @@ namespace LP360Stats
                         data.m_grpByAtt = false;
                     }
                 }
-                else if (Operators.CompareString(arrArgs[(int)i], "/ft", false) == 0)
+                else if (Operators.CompareString(arrArgs[i], "/ft", false) == 0)
                 {
-                    if (Operators.CompareString(arrArgs[(int)(i + 1L)], "shp", false) == 0)
+                    if (Operators.CompareString(arrArgs[i + 1], "shp", false) == 0)
                     {
                         data.m_asSHP = true;
                     }
-                    else if (Operators.CompareString(arrArgs[(int)(i + 1L)], "ASCII", false) == 0)
+                    else if (Operators.CompareString(arrArgs[i + 1], "ASCII", false) == 0)
                     {
                         data.m_asSHP = false;
                     }
-                    else if (Operators.CompareString(arrArgs[(int)(i + 1L)], "ascii", false) == 0)
+                    else if (Operators.CompareString(arrArgs[i + 1], "ascii", false) == 0)
                     {
                         data.m_asSHP = false;
                     }
                 }
-                else if (Operators.CompareString(arrArgs[(int)i], "/o", false) == 0)
+                else if (Operators.CompareString(arrArgs[i], "/o", false) == 0)
                 {
-                    data.m_outFile = arrArgs[(int)(i + 1L)];
+                    data.m_outFile = arrArgs[i + 1];
                 }
             } // for
 
@@ -298,17 +296,17 @@ namespace LP360Stats
             {
                 // Search for all of the LAS files
                 var lasCol = new Collection();
-                var filePath = Directory.Exists(filepath) ? filepath : Path.GetDirectoryName(filepath);
-                var driveSpec = Directory.Exists(filepath) ? "" : Path.GetFileName(filepath);
-                if (Operators.CompareString(driveSpec, "", false) == 0)
+                var folderPath = Directory.Exists(filepath) ? filepath : Path.GetDirectoryName(filepath);
+                var searchPattern = Directory.Exists(filepath) ? "" : Path.GetFileName(filepath);
+                if (Operators.CompareString(searchPattern, "", false) == 0)
                 {
-                    driveSpec = "*";
+                    searchPattern = "*";
                 }
 
-                var diParent = new DirectoryInfo(filePath);
+                var diParent = new DirectoryInfo(folderPath);
 
                 // Put all of the LAS files in the collection
-                foreach (FileInfo fi in diParent.GetFiles(driveSpec))
+                foreach (FileInfo fi in diParent.GetFiles(searchPattern))
                 {
                     if (Operators.CompareString(fi.Extension, ".las", true) == 0)
                     {
@@ -368,14 +366,12 @@ namespace LP360Stats
                     // Do we need to start a new stat parser?
                     if (!data.m_asGroup)
                     {
-                        stats = null;
                         stats = new Stats();
                     }
                     Console.WriteLine("Opening '" + filepath + "'");
 
                     // Open the LAS file as an ILASFile interface
-                    LASSYMBOLSLib.ILASFile pLAS = default;
-                    pLAS = new LASSYMBOLSLib.LASFle();
+                    LASSYMBOLSLib.ILASFile pLAS = new LASSYMBOLSLib.LASFile();
 
                     // Caller can cancel this open
                     if (pLAS.Open(filepath, true, false) == false)
@@ -399,8 +395,7 @@ namespace LP360Stats
                     LASSYMBOLSLib.LASComPoint pt = null;
                     long count = 0L;
                     {
-                        var withBlock = pLAS;
-                        iEnum = withBlock.PointsBegin((LASSYMBOLSLib.LASDisplayFilter)data.m_pFilter, true, true);
+                        iEnum = pLAS.PointsBegin((LASSYMBOLSLib.LASDisplayFilter)data.m_pFilter, true, true);
                         hr = iEnum.Next(out pt, 1);
 
                         // Gather all the stats for the points
@@ -471,8 +466,7 @@ namespace LP360Stats
             try
             {
                 // Create the ILASFiles* interface
-                LASSYMBOLSLib.ILASFiles pLASFiles = default;
-                pLASFiles = new LASSYMBOLSLib.LASFiles();
+                LASSYMBOLSLib.ILASFiles pLASFiles = new LASSYMBOLSLib.LASFiles();
 
                 LASSYMBOLSLib.LASFileProperties props = default;
                 props.mask = LASSYMBOLSLib.LASFileFlags.lpfFileName | LASSYMBOLSLib.LASFileFlags.lpfHeader | LASSYMBOLSLib.LASFileFlags.lpfState;
@@ -490,8 +484,7 @@ namespace LP360Stats
                 } // foreach
 
                 // Create a new stats extractor
-                LPFiltersLib.LPStatsExtractor pStats = default;
-                pStats = new LPFiltersLib.LPStatsExtractor();
+                var pStats = new LPFiltersLib.LPStatsExtractor();
                 pStats.PointFilter = (LASSYMBOLSLib.LASDisplayFilter)data.m_pFilter;
                 pStats.SaveAsShp = true;
                 pStats.GroupByAttribute = data.m_grpByAtt;
@@ -522,7 +515,7 @@ namespace LP360Stats
                 pStats.SetDatasetFullName(data.m_outFile, false);
 
                 // Initialize the progress bar
-                var pb = new PB();
+                var pb = new ProgressBar();
 
                 // Do the work
                 // Task is optional so passing null is OK
@@ -541,9 +534,9 @@ namespace LP360Stats
             }
         }
         // Progress bar implementation - must implement each method of the ILPProgress interface
-        public class PB : LASSYMBOLSLib.ILPProgress
+        public class ProgressBar : LASSYMBOLSLib.ILPProgress
         {
-            public PB()
+            public ProgressBar()
             {
             }
 
@@ -582,7 +575,7 @@ namespace LP360Stats
                     Console.WriteLine(value);
                 }
             }
-        } // pb
+        } // ProgressBar
 
         // Class for the command line data
         public class CmdData
@@ -593,7 +586,7 @@ namespace LP360Stats
                 m_Path = Environment.CurrentDirectory;
                 m_asGroup = false;
                 m_outFile = "";
-                m_pFilter = (LASSYMBOLSLib.ILASDisplayFilter)(new LASSYMBOLSLib.LASDisplayFilter());
+                m_pFilter = new LASSYMBOLSLib.LASDisplayFilter();
                 m_grpByAtt = false; // Possible values: classification,pointsource(flightline),return,#returns,userdata
                 m_grpAtt = LASSYMBOLSLib.LASPointAttributes.lpaClassification;
                 m_asSHP = true;

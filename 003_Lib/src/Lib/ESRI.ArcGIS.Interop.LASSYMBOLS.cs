@@ -8,7 +8,7 @@ namespace LASSYMBOLSLib
     public interface ILASFiles
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
-        bool AddFile([In] int index, [In] ref LASSYMBOLSLib.LASFileProperties pFileProps);
+        bool AddFile([In] int index, [In] ref LASFileProperties pFileProps);
     }
 
     [Guid("72DBC8EE-A846-46A7-BCFE-5409843A95BD")]
@@ -49,11 +49,11 @@ namespace LASSYMBOLSLib
     [StructLayout(LayoutKind.Sequential, Pack=8)]
     public struct LASFileProperties
     {
-        public LASSYMBOLSLib.LASFileFlags mask;
+        public LASFileFlags mask;
         [MarshalAs(UnmanagedType.BStr)]
         public string FileName;
-        public LASSYMBOLSLib.LPExtent Extent;
-        public LASSYMBOLSLib.LASFileFlags state;
+        public LPExtent Extent;
+        public LASFileFlags state;
         public int entityid;
         public nint pLASFile;
     }
