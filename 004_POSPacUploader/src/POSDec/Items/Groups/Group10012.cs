@@ -37,17 +37,17 @@ namespace POSDec.Items.Groups
 
             return builder.ToString();
         }
-        public override void DecodeData(byte[] rawGroup10011Data)
+        public override void DecodeData(byte[] rawGroup10012Data)
         {
             int tmpByteCounter = 0;
 
             tmpByteCounter += 6;
 
-            RawReceiverDataByteCount = BitConverter.ToUInt16(rawGroup10011Data, tmpByteCounter);
+            RawReceiverDataByteCount = BitConverter.ToUInt16(rawGroup10012Data, tmpByteCounter);
             tmpByteCounter += 2;
 
             RawReceiverData = new char[RawReceiverDataByteCount];
-            Array.Copy(rawGroup10011Data, tmpByteCounter, RawReceiverData, 0, RawReceiverDataByteCount);
+            Array.Copy(rawGroup10012Data, tmpByteCounter, RawReceiverData, 0, RawReceiverDataByteCount);
         }
     }
 }

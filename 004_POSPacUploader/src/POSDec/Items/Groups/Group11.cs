@@ -108,58 +108,58 @@ namespace POSDec.Items.Groups
             return builder.ToString();
         }
 
-        public override void DecodeData(byte[] rawGroup2Data)
+        public override void DecodeData(byte[] rawGroup11Data)
         {
             int tmpByteCounter = 0;
 
-            NavigationSolutionStatus = rawGroup2Data[tmpByteCounter];
+            NavigationSolutionStatus = rawGroup11Data[tmpByteCounter];
             tmpByteCounter++;
 
-            NumberOfSVTracked = rawGroup2Data[tmpByteCounter];
+            NumberOfSVTracked = rawGroup11Data[tmpByteCounter];
             tmpByteCounter++;
 
-            ChannelStatusByteCount = BitConverter.ToUInt16(rawGroup2Data, tmpByteCounter);
+            ChannelStatusByteCount = BitConverter.ToUInt16(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 2;
 
             Channels = ChannelStatusByteCount / 20;
             for (int i = 0; i < Channels; i++)
             {
                 byte[] ChannelStatus = new byte[20];
-                Array.Copy(rawGroup2Data, tmpByteCounter, ChannelStatus, 0, 20);
+                Array.Copy(rawGroup11Data, tmpByteCounter, ChannelStatus, 0, 20);
 
                 ChannelStatusList.Add(new ChannelStatus(ChannelStatus));
 
                 tmpByteCounter += 20;
             }
 
-            HDOP = BitConverter.ToSingle(rawGroup2Data, tmpByteCounter);
+            HDOP = BitConverter.ToSingle(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 4;
 
-            VDOP = BitConverter.ToSingle(rawGroup2Data, tmpByteCounter);
+            VDOP = BitConverter.ToSingle(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 4;
 
-            DGPSCorrectionLatency = BitConverter.ToSingle(rawGroup2Data, tmpByteCounter);
+            DGPSCorrectionLatency = BitConverter.ToSingle(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 4;
 
-            DGPSReferenceID = BitConverter.ToUInt16(rawGroup2Data, tmpByteCounter);
+            DGPSReferenceID = BitConverter.ToUInt16(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 2;
 
-            GPSUTCWeekNumber = BitConverter.ToUInt32(rawGroup2Data, tmpByteCounter);
+            GPSUTCWeekNumber = BitConverter.ToUInt32(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 4;
 
-            GPSUTCTimeOffset = BitConverter.ToDouble(rawGroup2Data, tmpByteCounter);
+            GPSUTCTimeOffset = BitConverter.ToDouble(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 8;
 
-            GPSNavigationMessageLatency = BitConverter.ToSingle(rawGroup2Data, tmpByteCounter);
+            GPSNavigationMessageLatency = BitConverter.ToSingle(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 4;
 
-            GeoidalSeparation = BitConverter.ToSingle(rawGroup2Data, tmpByteCounter);
+            GeoidalSeparation = BitConverter.ToSingle(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 4;
 
-            GPSReceiverType = BitConverter.ToUInt16(rawGroup2Data, tmpByteCounter);
+            GPSReceiverType = BitConverter.ToUInt16(rawGroup11Data, tmpByteCounter);
             tmpByteCounter += 2;
 
-            GPSStatus = BitConverter.ToUInt32(rawGroup2Data, tmpByteCounter);
+            GPSStatus = BitConverter.ToUInt32(rawGroup11Data, tmpByteCounter);
         }
 
     }

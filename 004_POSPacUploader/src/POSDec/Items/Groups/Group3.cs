@@ -104,15 +104,15 @@ namespace POSDec.Items.Groups
 			return builder.ToString();
 		}
 
-		public override void DecodeData(byte[] rawGroup2Data)
+		public override void DecodeData(byte[] rawGroup3Data)
 		{
 			int index = 0;
 
-			NavigationSolutionStatus = rawGroup2Data[index];
+			NavigationSolutionStatus = rawGroup3Data[index];
 			index += 1;
-			NumberOfSVTracked = rawGroup2Data[index];
+			NumberOfSVTracked = rawGroup3Data[index];
 			index += 1;
-			ChannelStatusByteCount = BitConverter.ToUInt16(rawGroup2Data, index);
+			ChannelStatusByteCount = BitConverter.ToUInt16(rawGroup3Data, index);
 			index += 2;
 
 			Channels = ChannelStatusByteCount / 20;
@@ -121,32 +121,32 @@ namespace POSDec.Items.Groups
 			{
 				byte[] channelStatusData = new byte[20];
 
-				Array.Copy(rawGroup2Data, index, channelStatusData, 0, 20);
+				Array.Copy(rawGroup3Data, index, channelStatusData, 0, 20);
 
 				ChannelStatusList.Add(new ChannelStatus(channelStatusData));
 
 				index += 20;
 			}
 
-			HDOP = BitConverter.ToSingle(rawGroup2Data, index);
+			HDOP = BitConverter.ToSingle(rawGroup3Data, index);
 			index += 4;
-			VDOP = BitConverter.ToSingle(rawGroup2Data, index);
+			VDOP = BitConverter.ToSingle(rawGroup3Data, index);
 			index += 4;
-			DGPSCorrectionLatency = BitConverter.ToSingle(rawGroup2Data, index);
+			DGPSCorrectionLatency = BitConverter.ToSingle(rawGroup3Data, index);
 			index += 4;
-			DGPSReferenceID = BitConverter.ToUInt16(rawGroup2Data, index);
+			DGPSReferenceID = BitConverter.ToUInt16(rawGroup3Data, index);
 			index += 2;
-			GPSUTCWeekNumber = BitConverter.ToUInt32(rawGroup2Data, index);
+			GPSUTCWeekNumber = BitConverter.ToUInt32(rawGroup3Data, index);
 			index += 4;
-			GPSUTCTimeOffset = BitConverter.ToDouble(rawGroup2Data, index);
+			GPSUTCTimeOffset = BitConverter.ToDouble(rawGroup3Data, index);
 			index += 8;
-			GPSNavigationMessageLatency = BitConverter.ToSingle(rawGroup2Data, index);
+			GPSNavigationMessageLatency = BitConverter.ToSingle(rawGroup3Data, index);
 			index += 4;
-			GeoidalSeparation = BitConverter.ToSingle(rawGroup2Data, index);
+			GeoidalSeparation = BitConverter.ToSingle(rawGroup3Data, index);
 			index += 4;
-			GPSReceiverType = BitConverter.ToUInt16(rawGroup2Data, index);
+			GPSReceiverType = BitConverter.ToUInt16(rawGroup3Data, index);
 			index += 2;
-			GPSStatus = BitConverter.ToUInt32(rawGroup2Data, index);
+			GPSStatus = BitConverter.ToUInt32(rawGroup3Data, index);
 		}
 	}
 }

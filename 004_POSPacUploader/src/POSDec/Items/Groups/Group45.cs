@@ -57,26 +57,26 @@ namespace POSDec.Items.Groups
             return resultString.ToString();
         }
 
-        public override void DecodeData(byte[] rawGroup5Data)
+        public override void DecodeData(byte[] rawGroup45Data)
         {
             int offset = 0;
 
-            this.DMI1EstimatedScaleFactor = BitConverter.ToDouble(rawGroup5Data, offset);
+            this.DMI1EstimatedScaleFactor = BitConverter.ToDouble(rawGroup45Data, offset);
             offset += 8;
 
-            this.Reserved1 = BitConverter.ToDouble(rawGroup5Data, offset);
+            this.Reserved1 = BitConverter.ToDouble(rawGroup45Data, offset);
             offset += 8;
 
-            this.Reserved2 = BitConverter.ToDouble(rawGroup5Data, offset);
+            this.Reserved2 = BitConverter.ToDouble(rawGroup45Data, offset);
             offset += 8;
 
-            this.DMI2EstimatedScaleFactor = BitConverter.ToDouble(rawGroup5Data, offset);
+            this.DMI2EstimatedScaleFactor = BitConverter.ToDouble(rawGroup45Data, offset);
             offset += 8;
 
-            this.Reserved3 = BitConverter.ToDouble(rawGroup5Data, offset);
+            this.Reserved3 = BitConverter.ToDouble(rawGroup45Data, offset);
             offset += 8;
 
-            this.Reserved4 = BitConverter.ToDouble(rawGroup5Data, offset);
+            this.Reserved4 = BitConverter.ToDouble(rawGroup45Data, offset);
             offset += 8;
         }
     }

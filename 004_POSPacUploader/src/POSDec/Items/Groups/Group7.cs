@@ -38,16 +38,16 @@ namespace POSDec.Items.Groups
             return resultString.ToString();
         }
 
-        public override void DecodeData(byte[] rawGroup5Data)
+        public override void DecodeData(byte[] rawGroup7Data)
         {
             int offset = 0;
 
             // PPS Count
-            this.PPSCount = BitConverter.ToUInt32(rawGroup5Data, offset);
+            this.PPSCount = BitConverter.ToUInt32(rawGroup7Data, offset);
             offset += 4;
 
             // Time Sync Status
-            this.TimeSyncStatus = rawGroup5Data[offset];
+            this.TimeSyncStatus = rawGroup7Data[offset];
         }
     }
 }

@@ -53,28 +53,28 @@ namespace POSDec.Items.Groups
             return resultString.ToString();
         }
 
-        public override void DecodeData(byte[] rawGroup5Data)
+        public override void DecodeData(byte[] rawGroup8Data)
         {
             int offset = 0;
 
             // Disk Kbytes Remaining
-            this.DiskKbytesRemaining = BitConverter.ToUInt32(rawGroup5Data, offset);
+            this.DiskKbytesRemaining = BitConverter.ToUInt32(rawGroup8Data, offset);
             offset += 4;
 
             // Disk Kbytes Logged
-            this.DiskKbytesLogged = BitConverter.ToUInt32(rawGroup5Data, offset);
+            this.DiskKbytesLogged = BitConverter.ToUInt32(rawGroup8Data, offset);
             offset += 4;
 
             // Disk Logging Time Remaining
-            this.DiskLoggingTimeRemaining = BitConverter.ToSingle(rawGroup5Data, offset);
+            this.DiskLoggingTimeRemaining = BitConverter.ToSingle(rawGroup8Data, offset);
             offset += 4;
 
             // Disk Kbytes Total
-            this.DiskKbytesTotal = BitConverter.ToUInt32(rawGroup5Data, offset);
+            this.DiskKbytesTotal = BitConverter.ToUInt32(rawGroup8Data, offset);
             offset += 4;
 
             // Logging State
-            this.LoggingState = rawGroup5Data[offset];
+            this.LoggingState = rawGroup8Data[offset];
         }
     }
 }
