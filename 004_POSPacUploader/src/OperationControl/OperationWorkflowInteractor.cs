@@ -2,7 +2,7 @@ using System;
 using POSPacUploader.API;
 using POSPacUploader.API.Interfaces;
 using POSPacUploader.API.Models.APIResultObjects;
-using POSPacUploader.OperationControl.Repositaries;
+using POSPacUploader.OperationControl.Repositories;
 using POSPacUploader.OperationControl.Interfaces;
 using POSPacUploader.OperationControl.Models.OperationResultObjects;
 using POSPacUploader.POSBatFileGeneration.Models;
@@ -19,21 +19,21 @@ namespace POSPacUploader.OperationControl
 {
     public class OperationWorkflowInteractor
     {
-        OperationWorkflowRepositary _repositary;
+        OperationWorkflowRepository _repository;
 
         public OperationWorkflowInteractor()
         {
 
         }
 
-        public void SetRepositary(OperationWorkflowRepositary repositary)
+        public void SetRepository(OperationWorkflowRepository repository)
         {
-            _repositary = repositary;
+            _repository = repository;
         }
 
         protected bool IsPositionFileInRinexFormat()
         {
-            using (StreamReader sr = new StreamReader(_repositary.GetPosbat().POSBatch.Project.Extract?.FirstPosFile))
+            using (StreamReader sr = new StreamReader(_repository.GetPosbat().POSBatch.Project.Extract?.FirstPosFile))
             {
                 string line = sr.ReadLine();
                 return line.Contains("RINEX");
@@ -42,49 +42,49 @@ namespace POSPacUploader.OperationControl
 
         public bool IsRTXMode()
         {
-			return _repositary.GetPosbat().POSBatch.Project.ComputeRTXCoordinates != null;
+			return _repository.GetPosbat().POSBatch.Project.ComputeRTXCoordinates != null;
         }
 
         public bool IsExtractOnly()
         {
-			return _repositary.GetPosbat().POSBatch.Project.Process == null;
+			return _repository.GetPosbat().POSBatch.Project.Process == null;
         }
 
 		public void SetClientID(string clientId){
-			_repositary.SetClientID (clientId);
+			_repository.SetClientID (clientId);
 		}
 
 		public string GetClientID(){
-			return _repositary.GetClientID ();
+			return _repository.GetClientID ();
 		}
 
 		public string GetClientSecret(){
-			return _repositary.GetClientSecret ();
+			return _repository.GetClientSecret ();
 		}
 
 		public void SetAccessToken(string accessToken){
-			_repositary.SetAccessToken (accessToken);
+			_repository.SetAccessToken (accessToken);
 		}
 
 		public void SetExpirationTime(long expires){
-			_repositary.SetExpirationTime (expires);
+			_repository.SetExpirationTime (expires);
 		}
 
         public IAuthenticationAPI GetAuthenticationAPI(){
-			return _repositary.GetAuthenticationAPI ();
+			return _repository.GetAuthenticationAPI ();
 		}
 
         public string GetPOSBatPath()
         {
-            return _repositary.GetPOSBatPath();
+            return _repository.GetPOSBatPath();
         }
 
 		public void SetPosbatProject(Posbat project){
-			_repositary.SetPosbatProject (project);
+			_repository.SetPosbatProject (project);
 		}
 
 		public Posbat GetPosbat () {
-			var posbat = _repositary.GetPosbat ();
+			var posbat = _repository.GetPosbat ();
 			if (posbat == null) {
 				var posBatToSave = new Posbat {
 					POSBatch = new Batch {
@@ -107,17 +107,17 @@ namespace POSPacUploader.OperationControl
 
 		public POSPacUploader.OperationControl.Models.OperationResultObjects.PositionFileParseResult GetPositionFileParseResult ()
 		{
-			return _repositary.GetPositionFileParseResult ();
+			return _repository.GetPositionFileParseResult ();
 		}
 
         public string GetPositionFilePath()
         {
-            return _repositary.GetPosbat().POSBatch.Project.Extract?.FirstPosFile;
+            return _repository.GetPosbat().POSBatch.Project.Extract?.FirstPosFile;
         }
 
         public POSPacUploader.OperationControl.Interfaces.IPositionFileParser GetPositionFileParser()
         {
-            if (Path.GetExtension(_repositary.GetPosbat().POSBatch.Project.Extract?.FirstPosFile).StartsWith(".t0",
+            if (Path.GetExtension(_repository.GetPosbat().POSBatch.Project.Extract?.FirstPosFile).StartsWith(".t0",
                     StringComparison.InvariantCultureIgnoreCase))
             {
                 return new T0XFileParser();
@@ -129,31 +129,31 @@ namespace POSPacUploader.OperationControl
         }
 
 		public void SetPositionFileParseResult (POSPacUploader.OperationControl.Models.OperationResultObjects.PositionFileParseResult positionFileParseResult){
-			_repositary.SetPositionFileParseResult (positionFileParseResult);
+			_repository.SetPositionFileParseResult (positionFileParseResult);
 		}
 
 		public string GetAccessToken(){
-			return _repositary.GetAccessToken ();
+			return _repository.GetAccessToken ();
 		}
 
 		public string GetProjectID(){
-			return _repositary.GetProjectID ();
+			return _repository.GetProjectID ();
 		}
 
 		public ICreateProjectAPI GetCreateProjectAPI(){
-			return _repositary.GetCreateProjectAPI ();
+			return _repository.GetCreateProjectAPI ();
 		}
 
 		public string GetProjectNotificationEmail(){
-			return _repositary.GetProjectNotificationEmail ();
+			return _repository.GetProjectNotificationEmail ();
 		}
 
 		public void SetProjectID(string projectID){
-			_repositary.SetProjectID (projectID);
+			_repository.SetProjectID (projectID);
 		}
 
 		public string GetUserMetaInformation(){
-			return _repositary.GetUserMetaInformation ();
+			return _repository.GetUserMetaInformation ();
 		}
 
 		public IStartUploadAPI GetStartUploadAPI(){
@@ -161,124 +161,124 @@ namespace POSPacUploader.OperationControl
 		}
 
 		public FileUrlDetails GetPosbatFileUrl(){
-			return _repositary.GetPosbatFileUrl ();
+			return _repository.GetPosbatFileUrl ();
 		}
 
 		public FileUrlDetails[] GetPosFilesUrls(){
-			return _repositary.GetPosFilesUrls ();
+			return _repository.GetPosFilesUrls ();
 		}
 
         public FileUrlDetails[] GetBaseFilesUrls()
         {
-            return _repositary.GetBaseFilesUrls();
+            return _repository.GetBaseFilesUrls();
         }
 
 		public FileUrlDetails[] GetPhotoIdFilesUrls()
 		{
-			return _repositary.GetPhotoIdFilesUrls();
+			return _repository.GetPhotoIdFilesUrls();
 		}
 
 		public FileUrlDetails[] GetLidarFilesUrls(){
-			return _repositary.GetLidarFilesUrls ();
+			return _repository.GetLidarFilesUrls ();
 		}
 
 		public FileUrlDetails[] GetCustomFilesUrls(){
-			return _repositary.GetCustomFilesUrls ();
+			return _repository.GetCustomFilesUrls ();
 		}
 
 		public string GetPosFilesPath(){
-			return _repositary.GetPosFilesPath ();
+			return _repository.GetPosFilesPath ();
 		}
 
 		public string[] GetBaseFilesPath(){
-			return _repositary.GetBaseFilesPath ();
+			return _repository.GetBaseFilesPath ();
 		}
 
 		public string[] GetPhotoIdFilesPath(){
-			return _repositary.GetPhotoIdFilesPath ();
+			return _repository.GetPhotoIdFilesPath ();
 		}
 
 		public string[] GetLidarFilesPath(){
-			return _repositary.GetLidarFilesPath ();
+			return _repository.GetLidarFilesPath ();
 		}
 
 		public string[] GetCustomFilesPath(){
-			return _repositary.GetCustomFilesPath ();
+			return _repository.GetCustomFilesPath ();
 		}
 
 		public IFinishUploadAPI GetFinishUploadAPI(){
-			return _repositary.GetFinishUploadAPI ();
+			return _repository.GetFinishUploadAPI ();
 		}
 
 		public string GetCompressedArchiveFileName(){
-			return _repositary.GetCompressedArchiveFileName ();
+			return _repository.GetCompressedArchiveFileName ();
 		}
 
 		public string GetUploadParametersFilePath(){
-			return _repositary.GetUploadParametersFilePath ();
+			return _repository.GetUploadParametersFilePath ();
 		}
 
 		public void SetProjectArchiveFileSize(long fileSize){
-			_repositary.SetProjectArchiveFileSize (fileSize);
+			_repository.SetProjectArchiveFileSize (fileSize);
 		}
 
 		public ITDUploadProcess GetTDUploadProcess(){
-			return _repositary.GetTDUploadProcess ();
+			return _repository.GetTDUploadProcess ();
 		}
 
 		public bool GetQuietModeUserPreference(){
-			return _repositary.GetQuietModeUserPreference ();
+			return _repository.GetQuietModeUserPreference ();
 		}
 
 		public int GetFileSizeForMultipartUpload(){
-			int fileSize = _repositary.GetFileSizeForMultipartUpload ();
+			int fileSize = _repository.GetFileSizeForMultipartUpload ();
 			if (fileSize == 0) { fileSize = 100; }
 			if (fileSize < 5) { fileSize = 5; }
 			return fileSize * 1024 * 1024;
 		}
 
 		public bool GetClearInputDatasetFlag(){
-			return _repositary.GetClearInputDatasetFlag ();
+			return _repository.GetClearInputDatasetFlag ();
 		}
 
 		public void SetOutputFolderPath(string outputFolderPath){
-			_repositary.SetOutputFolderPath (outputFolderPath);
+			_repository.SetOutputFolderPath (outputFolderPath);
 		}
 
 		public string GetOutputFolderPath(){
-			return _repositary.GetOutputFolderPath ();
+			return _repository.GetOutputFolderPath ();
 		}
 
 		public string GetInstructionJsonPath(){
-			return _repositary.GetInstructionJsonPath ();
+			return _repository.GetInstructionJsonPath ();
 		}
 
 		public IUpdateProjectAPI GetUpdateProjectAPI(){
-			return _repositary.GetUpdateProjectAPI ();
+			return _repository.GetUpdateProjectAPI ();
 		}
 
 		public ICreateDatasetAPI GetCreateDatasetAPI(){
-			return _repositary.GetCreateDatasetAPI ();
+			return _repository.GetCreateDatasetAPI ();
 		}
 
 		public OperationStatusCode GetProjectStatus(){
-			return _repositary.GetProjectStatus ();
+			return _repository.GetProjectStatus ();
 		}
 
 		public string GetProjectStatusAsString(){
-			return _repositary.GetProjectStatusAsString ();
+			return _repository.GetProjectStatusAsString ();
 		}
 
 		public ISetProjectStatusAPI GetSetProjectStatusAPI(){
-			return _repositary.GetSetProjectStatusAPI ();
+			return _repository.GetSetProjectStatusAPI ();
 		}
 
 		public void SetPOSBatPath(string posbatPath){
-			_repositary.SetPOSBatPath (posbatPath);
+			_repository.SetPOSBatPath (posbatPath);
 		}
 
 		public string GetPOSPacDataZipPath(){
-			return _repositary.GetPOSPacDataZipPath ();
+			return _repository.GetPOSPacDataZipPath ();
 		}
 
 		public ICompressionHelper GetCompressionHelper(){
@@ -290,11 +290,11 @@ namespace POSPacUploader.OperationControl
 		}
 
 		public string GetProjectParamsJsonPath(){
-			return _repositary.GetProjectParamsJsonPath ();
+			return _repository.GetProjectParamsJsonPath ();
 		}
 
 		public void SetPOSBatGenerationParams(POSBatGenerationParams posbatGenerationParams){
-			_repositary.SetPOSBatGenerationParams (posbatGenerationParams);
+			_repository.SetPOSBatGenerationParams (posbatGenerationParams);
 		}
 
 		public IFileHandler GetFileHandler () {
@@ -310,160 +310,160 @@ namespace POSPacUploader.OperationControl
 		}
 
 		public IProjectFeatureMapper GetProjectFeatureMapper () {
-			return _repositary.GetProjectFeatureMapper ();
+			return _repository.GetProjectFeatureMapper ();
 		}
 
 		public IUpdateProjectFeatureAPI GetUpdateProjectFeatureAPI () {
-			return _repositary.GetUpdateProjectFeatureAPI ();
+			return _repository.GetUpdateProjectFeatureAPI ();
 		}
 
 		public ICheckEntitlementAPI GetCheckEntitlementAPI () {
-			return _repositary.GetCheckEntitlementAPI ();
+			return _repository.GetCheckEntitlementAPI ();
 		}
 
         public IGetSignedUrlsAPI GetSignedUrlsApi()
         {
-            return _repositary.GetSignedUrlsApi();
+            return _repository.GetSignedUrlsApi();
         }
 
         public void SetPosFilesUrls(FileUrlDetails[] posfileUrls)
         {
-            _repositary.SetPosFilesUrls(posfileUrls);
+            _repository.SetPosFilesUrls(posfileUrls);
         }
 
         public void SetBaseFilesUrls(FileUrlDetails[] basefileUrls)
         {
-            _repositary.SetBaseFilesUrls(basefileUrls);
+            _repository.SetBaseFilesUrls(basefileUrls);
         }
 
 		public void SetPhotoIdUrls(FileUrlDetails[] photoIdUrls)
 		{
-			_repositary.SetPhotoIdUrls(photoIdUrls);
+			_repository.SetPhotoIdUrls(photoIdUrls);
 		}
 
 		public void SetLidarFilesUrls(FileUrlDetails[] lidarUrls)
 		{
-			_repositary.SetLidarFilesUrls(lidarUrls);
+			_repository.SetLidarFilesUrls(lidarUrls);
 		}
 
 		public void SetCustomFilesUrls(FileUrlDetails[] customFileUrls)
         {
-            _repositary.SetCustomFilesUrls(customFileUrls);
+            _repository.SetCustomFilesUrls(customFileUrls);
         }
 
         public void SetPosbatFileUrl(FileUrlDetails posbatfileUrl)
         {
-            _repositary.SetPosbatFileUrl(posbatfileUrl);
+            _repository.SetPosbatFileUrl(posbatfileUrl);
         }
 
         public void SetPosFilesPath(string posFilesPath)
         {
-            _repositary.SetPosFilesPath(posFilesPath);
+            _repository.SetPosFilesPath(posFilesPath);
         }
 
         public void SetBaseFilesPath(string[] baseFilesPath)
         {
-            _repositary.SetBaseFilesPath(baseFilesPath);
+            _repository.SetBaseFilesPath(baseFilesPath);
         }
 
 		public void SetPhotoIdFilesPath(string[] photoIdFilesPath)
 		{
-			_repositary.SetPhotoIdFilesPath(photoIdFilesPath);
+			_repository.SetPhotoIdFilesPath(photoIdFilesPath);
 		}
 
 		public void SetLidarFilesPath(string[] lidarFilesPath)
 		{
-			_repositary.SetLidarFilesPath(lidarFilesPath);
+			_repository.SetLidarFilesPath(lidarFilesPath);
 		}
 
 		public void SetCustomFilesPath(string[] customFilesPath)
         {
-            _repositary.SetCustomFilesPath(customFilesPath);
+            _repository.SetCustomFilesPath(customFilesPath);
         }
 
         public IGetProjectStatusAPI GetProjectStatusAPI()
         {
-            return _repositary.GetProjectStatusAPI();
+            return _repository.GetProjectStatusAPI();
         }
 
         public IGetCompleteProjectDetailsAPI GetCompleteProjectDetailsAPI()
         {
-            return _repositary.GetCompleteProjectDetailsAPI();
+            return _repository.GetCompleteProjectDetailsAPI();
         }
 
         public IBrowseDirectoryAPI GetBrowseDirectoryAPI()
         {
-            return _repositary.GetBrowseDirectoryAPI();
+            return _repository.GetBrowseDirectoryAPI();
         }
 
         public void SetProjectProcessingResult(ProjectProcessingResult result)
         {
-            _repositary.SetProjectProcessingResult(result);
+            _repository.SetProjectProcessingResult(result);
         }
 
         public ProjectProcessingResult GetProjectProcessingResult()
         {
-            return _repositary.GetProjectProcessingResult();
+            return _repository.GetProjectProcessingResult();
         }
 
         public void SetProjectStatus(OperationStatusCode status)
         {
-            _repositary.SetProjectStatus(status);
+            _repository.SetProjectStatus(status);
         }
 
         public void SetProjectStatusAsString(string status)
         {
-            _repositary.SetProjectStatusAsString(status);
+            _repository.SetProjectStatusAsString(status);
         }
 
         public void SetSbetStats(SbetStats sbetstats)
         {
-            _repositary.SetSbetStats(sbetstats);
+            _repository.SetSbetStats(sbetstats);
         }
 
         public SbetStats GetSbetStats()
         {
-            return _repositary.GetSbetStats();
+            return _repository.GetSbetStats();
         }
         public void SetReason(string reason)
         {
-            _repositary.SetReason(reason);
+            _repository.SetReason(reason);
         }
 
         public string GetReason(){
-            return _repositary.GetReason();
+            return _repository.GetReason();
         }
 
         public void SetStatusType(string statusType){
-            _repositary.SetStatusType(statusType);
+            _repository.SetStatusType(statusType);
         }
 
         public string GetProjectStatusType(){
-            return _repositary.GetProjectStatusType();
+            return _repository.GetProjectStatusType();
         }
 
         public void SetProjectName(string projectName){
-            _repositary.SetProjectName(projectName);
+            _repository.SetProjectName(projectName);
         }
 
         public string GetProjectName() {
-			return _repositary.GetProjectName();
+			return _repository.GetProjectName();
 		}
 
 		public void SetProjectId (string id) {
-			_repositary.SetProjectId (id);
+			_repository.SetProjectId (id);
 		}
 
         public void SetProjectDatasetsPath(ProjectDatasetsPathObject datasetsPath){
-            _repositary.SetProjectDatasetsPath(datasetsPath);
+            _repository.SetProjectDatasetsPath(datasetsPath);
         }
 
         public ProjectDatasetsPathObject GetProjectDatasetsPath(){
-            return _repositary.GetProjectDatasetsPath();
+            return _repository.GetProjectDatasetsPath();
         }
 
         public bool GetIncludeOutputFilesFlag(){
-            return _repositary.GetIncludeOutputFilesFlag();
+            return _repository.GetIncludeOutputFilesFlag();
         }
     }
 }

@@ -2,7 +2,7 @@ using POSPacUploader.CommandLineInputHandling;
 using POSPacUploader.OperationControl.Interfaces;
 using POSPacUploader.OperationControl.Models;
 using POSPacUploader.OperationControl.Operations;
-using POSPacUploader.OperationControl.Repositaries;
+using POSPacUploader.OperationControl.Repositories;
 using POSPacUploader.OperationControl.Strategies;
 using System;
 
@@ -18,7 +18,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
             };
 
             _operationWorkflowInteractor = new OperationWorkflowInteractor();
-            _operationWorkflowInteractor.SetRepositary(new DatasetDownloadWorkflowRepositary(workflowParams));
+            _operationWorkflowInteractor.SetRepository(new DatasetDownloadWorkflowRepository(workflowParams));
             _operationWorkflowStrategy = new DatasetDownloadWorkflowStrategy(_operationWorkflowInteractor);
             _currentContext = this;
             _initialOperation = context => new AuthenticationOperation(context);

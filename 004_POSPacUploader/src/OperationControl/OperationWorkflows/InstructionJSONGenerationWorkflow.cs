@@ -1,7 +1,7 @@
 using POSPacUploader.CommandLineInputHandling;
 using POSPacUploader.OperationControl.Interfaces;
 using POSPacUploader.OperationControl.Operations;
-using POSPacUploader.OperationControl.Repositaries;
+using POSPacUploader.OperationControl.Repositories;
 using POSPacUploader.OperationControl.Strategies;
 using System;
 using System.IO;
@@ -22,7 +22,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
             };
 
             _operationWorkflowInteractor = new OperationWorkflowInteractor();
-            _operationWorkflowInteractor.SetRepositary(new InstructionJSONOperationWorkflowRepositary(workflowParams));
+            _operationWorkflowInteractor.SetRepository(new InstructionJSONOperationWorkflowRepository(workflowParams));
             _operationWorkflowStrategy = new InstructionJSONWorkflowGenerationStrategy();
             _currentContext = this;
             _initialOperation = context => new PosbatParseOperation(context);

@@ -2,7 +2,7 @@ using POSPacUploader.CommandLineInputHandling;
 using POSPacUploader.OperationControl.Interfaces;
 using POSPacUploader.OperationControl.Models;
 using POSPacUploader.OperationControl.Operations;
-using POSPacUploader.OperationControl.Repositaries;
+using POSPacUploader.OperationControl.Repositories;
 using POSPacUploader.OperationControl.Strategies;
 using POSPacUploader.Utils;
 using System;
@@ -28,7 +28,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
                 workflowOptions.OutputFolderPath = null;
 
             _operationWorkflowInteractor = new OperationWorkflowInteractor();
-            _operationWorkflowInteractor.SetRepositary(new ProjectStatusOperationWorkflowRepositary(workflowOptions));
+            _operationWorkflowInteractor.SetRepository(new ProjectStatusOperationWorkflowRepository(workflowOptions));
             _operationWorkflowStrategy = new ProjectStatusOperationWorkflowStrategy(_operationWorkflowInteractor);
             _currentContext = this;
             _initialOperation = context => new AuthenticationOperation(context);

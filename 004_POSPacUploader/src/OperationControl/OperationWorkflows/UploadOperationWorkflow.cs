@@ -2,7 +2,7 @@ using POSPacUploader.CommandLineInputHandling;
 using POSPacUploader.OperationControl.Interfaces;
 using POSPacUploader.OperationControl.Models;
 using POSPacUploader.OperationControl.Operations;
-using POSPacUploader.OperationControl.Repositaries;
+using POSPacUploader.OperationControl.Repositories;
 using POSPacUploader.OperationControl.Strategies;
 using POSPacUploader.Utils;
 using System;
@@ -48,7 +48,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
             };
 
             _operationWorkflowInteractor = new OperationWorkflowInteractor();
-            _operationWorkflowInteractor.SetRepositary(new UploadOperationWorkflowRepositary(workflowParams));
+            _operationWorkflowInteractor.SetRepository(new UploadOperationWorkflowRepository(workflowParams));
             _operationWorkflowStrategy = new UploadOperationWorkflowStrategy(_operationWorkflowInteractor);
             _currentContext = this;
             _initialOperation = context => new AuthenticationOperation(context);

@@ -1,11 +1,11 @@
 using POSPacUploader.OperationControl.Models;
 using POSPacUploader.OperationControl.OperationUtils;
 
-namespace POSPacUploader.OperationControl.Repositaries
+namespace POSPacUploader.OperationControl.Repositories
 {
-    class DatasetDownloadWorkflowRepositary : OperationWorkflowRepositary
+    class DatasetDownloadWorkflowRepository : OperationWorkflowRepository
     {
-        public DatasetDownloadWorkflowRepositary(DatasetDownloadWorkflowParams workflowParams) : base()
+        public DatasetDownloadWorkflowRepository(DatasetDownloadWorkflowParams workflowParams) : base()
         {
             _clientId = workflowParams.CommandLineParams.ClientID;
             _clientSecret = workflowParams.CommandLineParams.ClientSecret;

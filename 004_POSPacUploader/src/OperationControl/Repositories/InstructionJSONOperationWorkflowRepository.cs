@@ -1,11 +1,11 @@
 using POSPacUploader.OperationControl.Models;
 using POSPacUploader.OperationControl.OperationUtils;
 
-namespace POSPacUploader.OperationControl.Repositaries
+namespace POSPacUploader.OperationControl.Repositories
 {
-    public class InstructionJSONOperationWorkflowRepositary : OperationWorkflowRepositary
+    public class InstructionJSONOperationWorkflowRepository : OperationWorkflowRepository
     {
-        public InstructionJSONOperationWorkflowRepositary(InstructionJSONGenerationWorkflowParams workflowParams) : base()
+        public InstructionJSONOperationWorkflowRepository(InstructionJSONGenerationWorkflowParams workflowParams) : base()
         {
             _posBatFilePath = workflowParams.CommandLineParams.POSBatFilePath;
             _quietMode = workflowParams.CommandLineParams.QuietMode;

@@ -9,9 +9,9 @@ using POSPacUploader.OperationControl.TDUtils;
 using POSPacUploader.POSBatFileGeneration.Models;
 using System.IO;
 
-namespace POSPacUploader.OperationControl.Repositaries
+namespace POSPacUploader.OperationControl.Repositories
 {
-    public class OperationWorkflowRepositary
+    public class OperationWorkflowRepository
     {
         protected string _clientId;
         protected string _clientSecret;

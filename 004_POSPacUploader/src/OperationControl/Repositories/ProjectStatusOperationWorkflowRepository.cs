@@ -2,11 +2,11 @@ using POSPacUploader.CommandLineInputHandling;
 using POSPacUploader.OperationControl.Models;
 using POSPacUploader.OperationControl.OperationUtils;
 
-namespace POSPacUploader.OperationControl.Repositaries
+namespace POSPacUploader.OperationControl.Repositories
 {
-    public class ProjectStatusOperationWorkflowRepositary : OperationWorkflowRepositary
+    public class ProjectStatusOperationWorkflowRepository : OperationWorkflowRepository
     {
-        public ProjectStatusOperationWorkflowRepositary(ProjectStatusWorkflowCmdLineOptions workflowParams) : base()
+        public ProjectStatusOperationWorkflowRepository(ProjectStatusWorkflowCmdLineOptions workflowParams) : base()
         {
             _clientId = workflowParams.ClientID;
             _clientSecret = workflowParams.ClientSecret;

@@ -1,11 +1,11 @@
 using POSPacUploader.OperationControl.Models;
 using POSPacUploader.OperationControl.OperationUtils;
 
-namespace POSPacUploader.OperationControl.Repositaries
+namespace POSPacUploader.OperationControl.Repositories
 {
-    public class UploadOperationWorkflowRepositary : OperationWorkflowRepositary
+    public class UploadOperationWorkflowRepository : OperationWorkflowRepository
     {
-        public UploadOperationWorkflowRepositary(UploadOperationWorkflowParams workflowParams) : base()
+        public UploadOperationWorkflowRepository(UploadOperationWorkflowParams workflowParams) : base()
         {
             _clientId = workflowParams.CommandLineParams.ClientID;
             _clientSecret = workflowParams.CommandLineParams.ClientSecret;
