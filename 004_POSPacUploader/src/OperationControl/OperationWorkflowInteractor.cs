@@ -86,7 +86,7 @@ namespace POSPacUploader.OperationControl
 		public Posbat GetPosbat () {
 			var posbat = _repository.GetPosbat ();
 			if (posbat == null) {
-				var posBatToSave = new Posbat {
+				posbat = new Posbat {
 					POSBatch = new Batch {
 						Project = new POSPacUploader.Project {
 							Name = "Project_" + DateTime.Now.ToString ("yyyyMMddHHmmss"),
@@ -100,12 +100,11 @@ namespace POSPacUploader.OperationControl
 						}
 					}
 				};
-				posbat = posBatToSave;
 			}
 			return posbat;
 		}
 
-		public POSPacUploader.OperationControl.Models.OperationResultObjects.PositionFileParseResult GetPositionFileParseResult ()
+		public PositionFileParseResult GetPositionFileParseResult ()
 		{
 			return _repository.GetPositionFileParseResult ();
 		}
@@ -115,7 +114,7 @@ namespace POSPacUploader.OperationControl
             return _repository.GetPosbat().POSBatch.Project.Extract?.FirstPosFile;
         }
 
-        public POSPacUploader.OperationControl.Interfaces.IPositionFileParser GetPositionFileParser()
+        public IPositionFileParser GetPositionFileParser()
         {
             if (Path.GetExtension(_repository.GetPosbat().POSBatch.Project.Extract?.FirstPosFile).StartsWith(".t0",
                     StringComparison.InvariantCultureIgnoreCase))
@@ -128,7 +127,7 @@ namespace POSPacUploader.OperationControl
                 return new POSFileParser();
         }
 
-		public void SetPositionFileParseResult (POSPacUploader.OperationControl.Models.OperationResultObjects.PositionFileParseResult positionFileParseResult){
+		public void SetPositionFileParseResult (PositionFileParseResult positionFileParseResult){
 			_repository.SetPositionFileParseResult (positionFileParseResult);
 		}
 

@@ -1,14 +1,24 @@
-using POSPacUploader.CommandLineInputHandling;
-using POSPacUploader.OperationControl.Interfaces;
-using POSPacUploader.OperationControl.OperationWorkflows;
+using POSPacUploader.OperationControl.Models;
+using System;
+using System.Collections.Generic;
 
 namespace POSPacUploader.OperationControl.Strategies
 {
-    class InstructionJSONGenerationWorkflowStrategy : IOperationWorkflowBuilderStrategy
+    class InstructionJSONWorkflowGenerationStrategy : IOperationWorkflowStrategy
     {
-        public IOperationWorkflow ReturnOperationWorkflow(POSPacCmdLineOptions options)
+        Dictionary<String, Func<bool>> workFlowOperations;
+        public InstructionJSONWorkflowGenerationStrategy()
         {
-            return new InstructionJSONGenerationWorkflow(options as InstructionJSONGenerationWorkflowCmdLineOptions);
+            workFlowOperations = new Dictionary<string, Func<bool>>
+            {
+                { "PosbatParseOperation", ()=> { return false; } },
+                { "QAQCOperation", ()=> { return false; } },
+                { "InstructionJsonBuildOperation", ()=> { return false; } }
+            };
+        }
+        public bool skipOperation(string operationType)
+        {
+            return workFlowOperations[operationType]();
         }
     }
 }

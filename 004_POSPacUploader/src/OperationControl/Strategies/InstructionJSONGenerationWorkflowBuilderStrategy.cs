@@ -1,0 +1,14 @@
+using POSPacUploader.CommandLineInputHandling;
+using POSPacUploader.OperationControl.Interfaces;
+using POSPacUploader.OperationControl.OperationWorkflows;
+
+namespace POSPacUploader.OperationControl.Strategies
+{
+    class InstructionJSONGenerationWorkflowStrategy : IOperationWorkflowBuilderStrategy
+    {
+        public IOperationWorkflow ReturnOperationWorkflow(POSPacCmdLineOptions options)
+        {
+            return new InstructionJSONGenerationWorkflow(options as InstructionJSONGenerationWorkflowCmdLineOptions);
+        }
+    }
+}
