@@ -20,12 +20,12 @@ namespace POSPacUploader.OperationControl
             Dictionary<string, Func<IOperationWorkflowBuilderStrategy>> WorkflowOptionsMapper = 
                 new Dictionary<string, Func<IOperationWorkflowBuilderStrategy>>
             {
-                {"VersionWorkflowCmdLineOptions", ()=> { return new VersionWorkflowStrategy(); } },
-                {"UploadWorkflowWithCustomEmailCmdLineOptions", ()=> { return new UploadWorkflowWithCustomEmailStrategy(); } },
-                {"UploadWorkflowWithDefaultEmailCmdLineOptions", ()=> { return new UploadWorkflowWithDefaultEmailStrategy(); } },
-                {"ProjectStatusWorkflowCmdLineOptions", ()=> { return new ProjectStatusWorkflowStrategy(); }},
-                {"InstructionJSONGenerationWorkflowCmdLineOptions", ()=> { return new InstructionJSONGenerationWorkflowStrategy(); }},
-                {"DatasetDownloadWorkflowCmdLineOptions", ()=> { return new DatasetDownloadStrategy(); }}
+                {"VersionWorkflowCmdLineOptions", ()=> { return new VersionWorkflowBuilderStrategy(); } },
+                {"UploadWorkflowWithCustomEmailCmdLineOptions", ()=> { return new UploadWorkflowWithCustomEmailBuilderStrategy(); } },
+                {"UploadWorkflowWithDefaultEmailCmdLineOptions", ()=> { return new UploadWorkflowWithDefaultEmailBuilderStrategy(); } },
+                {"ProjectStatusWorkflowCmdLineOptions", ()=> { return new ProjectStatusWorkflowBuilderStrategy(); }},
+                {"InstructionJSONGenerationWorkflowCmdLineOptions", ()=> { return new InstructionJSONGenerationWorkflowBuilderStrategy(); }},
+                {"DatasetDownloadWorkflowCmdLineOptions", ()=> { return new DatasetDownloadWorkflowBuilderStrategy(); }}
             };
             try
             {

@@ -23,7 +23,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
 
             _operationWorkflowInteractor = new OperationWorkflowInteractor();
             _operationWorkflowInteractor.SetRepository(new InstructionJSONOperationWorkflowRepository(workflowParams));
-            _operationWorkflowStrategy = new InstructionJSONWorkflowGenerationStrategy();
+            _operationWorkflowStrategy = new InstructionJSONGenerationWorkflowStrategy();
             _currentContext = this;
             _initialOperation = context => new PosbatParseOperation(context);
         }

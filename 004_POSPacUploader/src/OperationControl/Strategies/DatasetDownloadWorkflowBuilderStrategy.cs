@@ -4,7 +4,7 @@ using POSPacUploader.OperationControl.OperationWorkflows;
 
 namespace POSPacUploader.OperationControl.Strategies
 {
-    class DatasetDownloadStrategy : IOperationWorkflowBuilderStrategy
+    class DatasetDownloadWorkflowBuilderStrategy : IOperationWorkflowBuilderStrategy
     {
         public IOperationWorkflow ReturnOperationWorkflow(POSPacCmdLineOptions options)
         {

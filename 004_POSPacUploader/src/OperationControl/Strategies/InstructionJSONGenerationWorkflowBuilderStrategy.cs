@@ -4,7 +4,7 @@ using POSPacUploader.OperationControl.OperationWorkflows;
 
 namespace POSPacUploader.OperationControl.Strategies
 {
-    class InstructionJSONGenerationWorkflowStrategy : IOperationWorkflowBuilderStrategy
+    class InstructionJSONGenerationWorkflowBuilderStrategy : IOperationWorkflowBuilderStrategy
     {
         public IOperationWorkflow ReturnOperationWorkflow(POSPacCmdLineOptions options)
         {

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 
 namespace POSPacUploader.OperationControl.Strategies
 {
-    class InstructionJSONWorkflowGenerationStrategy : IOperationWorkflowStrategy
+    class InstructionJSONGenerationWorkflowStrategy : IOperationWorkflowStrategy
     {
         Dictionary<String, Func<bool>> workFlowOperations;
-        public InstructionJSONWorkflowGenerationStrategy()
+        public InstructionJSONGenerationWorkflowStrategy()
         {
             workFlowOperations = new Dictionary<string, Func<bool>>
             {

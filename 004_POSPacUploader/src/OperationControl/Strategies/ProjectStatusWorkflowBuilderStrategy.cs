@@ -4,7 +4,7 @@ using POSPacUploader.OperationControl.OperationWorkflows;
 
 namespace POSPacUploader.OperationControl.Strategies
 {
-    class ProjectStatusWorkflowStrategy : IOperationWorkflowBuilderStrategy
+    class ProjectStatusWorkflowBuilderStrategy : IOperationWorkflowBuilderStrategy
     {
         public IOperationWorkflow ReturnOperationWorkflow(POSPacCmdLineOptions options)
         {

@@ -4,7 +4,7 @@ using POSPacUploader.OperationControl.OperationWorkflows;
 
 namespace POSPacUploader.OperationControl.Strategies
 {
-    class UploadWorkflowWithCustomEmailStrategy : IOperationWorkflowBuilderStrategy
+    class UploadWorkflowWithCustomEmailBuilderStrategy : IOperationWorkflowBuilderStrategy
     {
         public IOperationWorkflow ReturnOperationWorkflow(POSPacCmdLineOptions options)
         {

@@ -4,7 +4,7 @@ using POSPacUploader.OperationControl.OperationWorkflows;
 
 namespace POSPacUploader.OperationControl.Strategies
 {
-    class UploadWorkflowWithDefaultEmailStrategy : IOperationWorkflowBuilderStrategy
+    class UploadWorkflowWithDefaultEmailBuilderStrategy : IOperationWorkflowBuilderStrategy
     {
         public IOperationWorkflow ReturnOperationWorkflow(POSPacCmdLineOptions options)
         {
