@@ -29,7 +29,7 @@ namespace POSPacUploader
         public const string PROCESSING_MODE_EXTRACT_ONLY = "EXTRACT_ONLY";
 
         // Multipart Transfer Constants
-        public const int ONE_BYTE = 1024 * 1024;
+        public const int ONE_MEGABYTE = 1024 * 1024;
 
         // Dataset
         public const string DATASET_FOLDER_SUFFIX = " - Extracted";

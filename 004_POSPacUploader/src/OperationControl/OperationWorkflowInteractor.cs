@@ -231,9 +231,9 @@ namespace POSPacUploader.OperationControl
 
 		public int GetFileSizeForMultipartUpload(){
 			int fileSize = _repository.GetFileSizeForMultipartUpload ();
-			if (fileSize == 0) { fileSize = 100; }
-			if (fileSize < 5) { fileSize = 5; }
-			return fileSize * 1024 * 1024;
+			if (fileSize == 0) { fileSize = ApplicationConstants.MAX_FILE_UPLOAD_SIZE_LIMIT_FOR_MULTIPART_IN_MBYTES; }
+			if (fileSize < ApplicationConstants.MIN_FILE_UPLOAD_SIZE_LIMIT_FOR_MULTIPART_IN_MBYTES) { fileSize = ApplicationConstants.MIN_FILE_UPLOAD_SIZE_LIMIT_FOR_MULTIPART_IN_MBYTES; }
+			return fileSize * ApplicationConstants.ONE_MEGABYTE;
 		}
 
 		public bool GetClearInputDatasetFlag(){

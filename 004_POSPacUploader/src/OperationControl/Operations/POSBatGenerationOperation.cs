@@ -27,8 +27,8 @@ namespace POSPacUploader.OperationControl.Operations
             }
 
             // Read the json file
-            string pOSBatGenerationJsonPath = _operationWorkflowInteractor.GetProjectParamsJsonPath();
-            if (!File.Exists(pOSBatGenerationJsonPath))
+            string posbatGenerationJsonPath = _operationWorkflowInteractor.GetProjectParamsJsonPath();
+            if (!File.Exists(posbatGenerationJsonPath))
             {
                 return new OperationFailedResultArgs
                 {
@@ -37,7 +37,7 @@ namespace POSPacUploader.OperationControl.Operations
                     ShouldUpdateStatus = true
                 };
             }
-            string contents = _operationWorkflowInteractor.GetFileHandler().ReadContentsFromFile(pOSBatGenerationJsonPath);
+            string contents = _operationWorkflowInteractor.GetFileHandler().ReadContentsFromFile(posbatGenerationJsonPath);
             if (string.IsNullOrEmpty(contents))
             {
                 return new OperationFailedResultArgs
@@ -47,11 +47,11 @@ namespace POSPacUploader.OperationControl.Operations
                     ShouldUpdateStatus = true
                 };
             }
-            POSBatGenerationParams pOSBatGenerationParams = JsonConvert.DeserializeObject<POSBatGenerationParams>(contents);            
-            _operationWorkflowInteractor.SetPOSBatGenerationParams(pOSBatGenerationParams);
+            POSBatGenerationParams posbatGenerationParams = JsonConvert.DeserializeObject<POSBatGenerationParams>(contents);            
+            _operationWorkflowInteractor.SetPOSBatGenerationParams(posbatGenerationParams);
 
 
-            string posFilesDirectory = Path.Combine(pOSBatGenerationParams.ProjectDirectory, "posfiles");
+            string posFilesDirectory = Path.Combine(posbatGenerationParams.ProjectDirectory, "posfiles");
             string[] pos_files = _operationWorkflowInteractor.GetFileSystemHelper().GetFilesFromDirectory(posFilesDirectory);
             Array.Sort(pos_files);
             if (pos_files.Length == 0)
@@ -65,32 +65,32 @@ namespace POSPacUploader.OperationControl.Operations
             }
 
             Posbat posbat = _operationWorkflowInteractor.GetPosbat();
-            posbat.POSBatch.Project.Name = pOSBatGenerationParams.ProjectName;
-            posbat.POSBatch.Project.Kernel = pOSBatGenerationParams.Kernel;
-            posbat.POSBatch.Version = pOSBatGenerationParams.Version;
+            posbat.POSBatch.Project.Name = posbatGenerationParams.ProjectName;
+            posbat.POSBatch.Project.Kernel = posbatGenerationParams.Kernel;
+            posbat.POSBatch.Version = posbatGenerationParams.Version;
 
             posbat.POSBatch.Project.Extract.FirstPosFile = pos_files[0];
             posbat.POSBatch.Project.Extract.LastPosFile = pos_files[pos_files.Length - 1];
-            posbat.POSBatch.Project.Extract.StartTimeTotalSec = pOSBatGenerationParams.StartTimeTotalSec;
-            posbat.POSBatch.Project.Extract.StopTimeTotalSec = pOSBatGenerationParams.StopTimeTotalSec;
-            posbat.POSBatch.Project.Extract.OverrideDefaultAntenna = pOSBatGenerationParams.OverrideDefaultAntenna;
-            posbat.POSBatch.Project.Extract.AntennaManufacturer = pOSBatGenerationParams.AntennaManufacturer;
-            posbat.POSBatch.Project.Extract.AntennaType = pOSBatGenerationParams.AntennaType;
+            posbat.POSBatch.Project.Extract.StartTimeTotalSec = posbatGenerationParams.StartTimeTotalSec;
+            posbat.POSBatch.Project.Extract.StopTimeTotalSec = posbatGenerationParams.StopTimeTotalSec;
+            posbat.POSBatch.Project.Extract.OverrideDefaultAntenna = posbatGenerationParams.OverrideDefaultAntenna;
+            posbat.POSBatch.Project.Extract.AntennaManufacturer = posbatGenerationParams.AntennaManufacturer;
+            posbat.POSBatch.Project.Extract.AntennaType = posbatGenerationParams.AntennaType;
 
-            posbat.POSBatch.Project.Process.GnssMode = GetGNSSModeForPOSBat(pOSBatGenerationParams.ProcessingMode, pOSBatGenerationParams.GnssMode);
-            posbat.POSBatch.Project.Process.GnssNavType = GetGNSSNavTypeForPOSBat(pOSBatGenerationParams.ProcessingMode, pOSBatGenerationParams.GnssMode);
-            posbat.POSBatch.Project.Process.AutoSelectDownload = pOSBatGenerationParams.AutoSelectDownload;
-            posbat.POSBatch.Project.Process.ForceGpsOnly = pOSBatGenerationParams.ForceGpsOnly;
+            posbat.POSBatch.Project.Process.GnssMode = GetGNSSModeForPOSBat(posbatGenerationParams.ProcessingMode, posbatGenerationParams.GnssMode);
+            posbat.POSBatch.Project.Process.GnssNavType = GetGNSSNavTypeForPOSBat(posbatGenerationParams.ProcessingMode, posbatGenerationParams.GnssMode);
+            posbat.POSBatch.Project.Process.AutoSelectDownload = posbatGenerationParams.AutoSelectDownload;
+            posbat.POSBatch.Project.Process.ForceGpsOnly = posbatGenerationParams.ForceGpsOnly;
             posbat.POSBatch.Project.Process.CustomSettings = new ProcessCustomSettings
             {
-                GnssReceiver = pOSBatGenerationParams.GnssReceiver,
-                ImuContext = pOSBatGenerationParams.ImuContext,
-                IncludeHighRate = pOSBatGenerationParams.IncludeHighRate
+                GnssReceiver = posbatGenerationParams.GnssReceiver,
+                ImuContext = posbatGenerationParams.ImuContext,
+                IncludeHighRate = posbatGenerationParams.IncludeHighRate
             };
 
-            if (pOSBatGenerationParams.ProcessingMode.Equals("INFUSION_SINGLE_BASE"))
+            if (posbatGenerationParams.ProcessingMode.Equals(ApplicationConstants.PROCESSING_MODE_SINGLE_BASE))
             {
-                string[] base_station_data_files = _operationWorkflowInteractor.GetFileSystemHelper().GetFilesFromDirectory(pOSBatGenerationParams.Parameters.BaseStationFilesDirectory);
+                string[] base_station_data_files = _operationWorkflowInteractor.GetFileSystemHelper().GetFilesFromDirectory(posbatGenerationParams.Parameters.BaseStationFilesDirectory);
                 if (base_station_data_files.Length == 0)
                 {
                     return new OperationFailedResultArgs
@@ -103,125 +103,125 @@ namespace POSPacUploader.OperationControl.Operations
 
                 BatchBaseStationCoordinateInfo batchBaseStationCoordinateInfo = new BatchBaseStationCoordinateInfo
                 {
-                    StationID = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo == null ? "DEFAULT" : pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.StationId,
+                    StationID = posbatGenerationParams.Parameters.BaseStationCoordinateInfo == null ? "DEFAULT" : posbatGenerationParams.Parameters.BaseStationCoordinateInfo.StationId,
                     DataFile = base_station_data_files
                 };
 
 
                 // Used only for single base. Otherwise, set to "false".
-                if (pOSBatGenerationParams.Parameters.BasePosition.Equals("RTX_BASE_POSITION"))
+                if (posbatGenerationParams.Parameters.BasePosition.Equals("RTX_BASE_POSITION"))
                 {
                     batchBaseStationCoordinateInfo.UseAvePos = "false";
                     batchBaseStationCoordinateInfo.UseRtxPos = "true";
                 }
-                else if (pOSBatGenerationParams.Parameters.BasePosition.Equals("AVERAGE_BASE_POSITION"))
+                else if (posbatGenerationParams.Parameters.BasePosition.Equals("AVERAGE_BASE_POSITION"))
                 {
                     batchBaseStationCoordinateInfo.UseAvePos = "true";
                     batchBaseStationCoordinateInfo.UseRtxPos = "false";
                 }
-                else if (pOSBatGenerationParams.Parameters.BasePosition.Equals("SET_BASE_POSITION"))
+                else if (posbatGenerationParams.Parameters.BasePosition.Equals("SET_BASE_POSITION"))
                 {
                     batchBaseStationCoordinateInfo.UseAvePos = "false";
                     batchBaseStationCoordinateInfo.UseRtxPos = "false";
 
                     batchBaseStationCoordinateInfo.Bsci = new Bsci
                     {
-                        Ellipsoid = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Ellipsoid,
-                        Frame = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Frame
+                        Ellipsoid = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Ellipsoid,
+                        Frame = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Frame
                     };
-                    batchBaseStationCoordinateInfo.AntHtFromData = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHtFromData;
-                    batchBaseStationCoordinateInfo.AntHt = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHt ?? "0";
-                    batchBaseStationCoordinateInfo.AntHtRefToAPC = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Reference == "APC"? "true" : "false";
+                    batchBaseStationCoordinateInfo.AntHtFromData = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHtFromData;
+                    batchBaseStationCoordinateInfo.AntHt = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHt ?? "0";
+                    batchBaseStationCoordinateInfo.AntHtRefToAPC = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Reference == "APC"? "true" : "false";
 
-                    DateTime epochDate = DateTime.ParseExact(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Epoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    DateTime epochDate = DateTime.ParseExact(posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Epoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
                     double decimalYear = _operationWorkflowInteractor.GetDateConverter().FromDateTimeToDecimalYear(epochDate);
                     batchBaseStationCoordinateInfo.Bsci.Epoch = System.Math.Round(decimalYear, 4).ToString(CultureInfo.InvariantCulture);
 
                     ILatLongConverter converter = _operationWorkflowInteractor.GetLatLongConverter();
-                    string latitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Latitude;
-                    string longitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Longitude;
+                    string latitude = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Latitude;
+                    string longitude = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Longitude;
                     string[] latitude_arr = latitude.Split(' ');
                     string[] longitude_arr = longitude.Split(' ');
 
 
-                    if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("DMS"))
+                    if (posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("DMS"))
                     {
                         double converted_latitude = converter.ConvertDMSToDegrees(double.Parse(latitude_arr[1], CultureInfo.InvariantCulture), double.Parse(latitude_arr[2], CultureInfo.InvariantCulture), double.Parse(latitude_arr[3], CultureInfo.InvariantCulture), latitude_arr[0].ToCharArray()[0]);
                         double converted_longitude = converter.ConvertDMSToDegrees(double.Parse(longitude_arr[1], CultureInfo.InvariantCulture), double.Parse(longitude_arr[2], CultureInfo.InvariantCulture), double.Parse(longitude_arr[3], CultureInfo.InvariantCulture), longitude_arr[0].ToCharArray()[0]);
                         batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
                             converter.ConvertDegreeToRadians(converted_latitude),
                             converter.ConvertDegreeToRadians(converted_longitude),
-                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
+                            double.Parse(posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
                         };
 
                     }
-                    else if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("Decimal"))
+                    else if (posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("Decimal"))
                     {
                         batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
                             converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(latitude_arr[1], CultureInfo.InvariantCulture), latitude_arr[0].ToCharArray()[0])),
                             converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(longitude_arr[1], CultureInfo.InvariantCulture), longitude_arr[0].ToCharArray()[0])),
-                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
+                            double.Parse(posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
                         };
                     }
 
                 }
 
-                if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo != null && pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.isBsciRequired == "true")
+                if (posbatGenerationParams.Parameters.BaseStationCoordinateInfo != null && posbatGenerationParams.Parameters.BaseStationCoordinateInfo.isBsciRequired == "true")
                 {
                     batchBaseStationCoordinateInfo.Bsci = new Bsci
                     {
-                        Ellipsoid = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Ellipsoid,
-                        Frame = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Frame
+                        Ellipsoid = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Ellipsoid,
+                        Frame = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Frame
                     };
-                    batchBaseStationCoordinateInfo.AntHtFromData = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHtFromData;
-                    batchBaseStationCoordinateInfo.AntHt = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHt ?? "0";
-                    batchBaseStationCoordinateInfo.AntHtRefToAPC = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Reference == "APC" ? "true" : "false";
+                    batchBaseStationCoordinateInfo.AntHtFromData = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHtFromData;
+                    batchBaseStationCoordinateInfo.AntHt = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.AntHt ?? "0";
+                    batchBaseStationCoordinateInfo.AntHtRefToAPC = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Reference == "APC" ? "true" : "false";
 
-                    DateTime epochDate = DateTime.ParseExact(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Epoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    DateTime epochDate = DateTime.ParseExact(posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Epoch, "yyyy-MM-dd", CultureInfo.InvariantCulture);
                     double decimalYear = _operationWorkflowInteractor.GetDateConverter().FromDateTimeToDecimalYear(epochDate);
                     batchBaseStationCoordinateInfo.Bsci.Epoch = System.Math.Round(decimalYear, 4).ToString(CultureInfo.InvariantCulture);
 
                     ILatLongConverter converter = _operationWorkflowInteractor.GetLatLongConverter();
-                    string latitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Latitude;
-                    string longitude = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Longitude;
+                    string latitude = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Latitude;
+                    string longitude = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Longitude;
                     string[] latitude_arr = latitude.Split(' ');
                     string[] longitude_arr = longitude.Split(' ');
 
 
-                    if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("DMS"))
+                    if (posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("DMS"))
                     {
                         double converted_latitude = converter.ConvertDMSToDegrees(double.Parse(latitude_arr[1], CultureInfo.InvariantCulture), double.Parse(latitude_arr[2], CultureInfo.InvariantCulture), double.Parse(latitude_arr[3], CultureInfo.InvariantCulture), latitude_arr[0].ToCharArray()[0]);
                         double converted_longitude = converter.ConvertDMSToDegrees(double.Parse(longitude_arr[1], CultureInfo.InvariantCulture), double.Parse(longitude_arr[2], CultureInfo.InvariantCulture), double.Parse(longitude_arr[3], CultureInfo.InvariantCulture), longitude_arr[0].ToCharArray()[0]);
                         batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
                             converter.ConvertDegreeToRadians(converted_latitude),
                             converter.ConvertDegreeToRadians(converted_longitude),
-                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
+                            double.Parse(posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
                         };
 
                     }
-                    else if (pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("Decimal"))
+                    else if (posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Units.Equals("Decimal"))
                     {
                         batchBaseStationCoordinateInfo.Bsci.Posllh = new double[] {
                             converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(latitude_arr[1], CultureInfo.InvariantCulture), latitude_arr[0].ToCharArray()[0])),
                             converter.ConvertDegreeToRadians(converter.ConvertToDecimalDegree(double.Parse(longitude_arr[1], CultureInfo.InvariantCulture), longitude_arr[0].ToCharArray()[0])),
-                            double.Parse(pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
+                            double.Parse(posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Posllh.Altitude, CultureInfo.InvariantCulture)
                         };
                     }
-                    string[] velneu_arr = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Velneu.Split(' ');
+                    string[] velneu_arr = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.Bsci.Velneu.Split(' ');
                     batchBaseStationCoordinateInfo.Bsci.Velneu = new double[] {
                         double.Parse(velneu_arr[0], CultureInfo.InvariantCulture),
                         double.Parse(velneu_arr[1], CultureInfo.InvariantCulture),
                         double.Parse(velneu_arr[2], CultureInfo.InvariantCulture)
                     };
-                    batchBaseStationCoordinateInfo.EnablePlateModelVelocity = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.EnablePlateModelVelocity;
-                    batchBaseStationCoordinateInfo.CoordinateQuality = pOSBatGenerationParams.Parameters.BaseStationCoordinateInfo.CoordinateQuality;
+                    batchBaseStationCoordinateInfo.EnablePlateModelVelocity = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.EnablePlateModelVelocity;
+                    batchBaseStationCoordinateInfo.CoordinateQuality = posbatGenerationParams.Parameters.BaseStationCoordinateInfo.CoordinateQuality;
                 }
 
                 posbat.POSBatch.Project.Process.SingleBaseList = new BatchBaseStationCoordinateInfo[] { batchBaseStationCoordinateInfo };
             }
 
-            posbat.POSBatch.Project.ExteriorOrientation = new ExteriorOrientation[pOSBatGenerationParams.Parameters?.ExteriorOrientation?.Length ?? 2];
-            POSPacUploader.POSBatFileGeneration.Models.ExteriorOrientation[] exteriorOrientations = pOSBatGenerationParams.Parameters?.ExteriorOrientation;
+            posbat.POSBatch.Project.ExteriorOrientation = new ExteriorOrientation[posbatGenerationParams.Parameters?.ExteriorOrientation?.Length ?? 2];
+            POSPacUploader.POSBatFileGeneration.Models.ExteriorOrientation[] exteriorOrientations = posbatGenerationParams.Parameters?.ExteriorOrientation;
             if (exteriorOrientations != null)
             {
                 for (int i = 0; i < exteriorOrientations.Length; ++i)
@@ -302,8 +302,8 @@ namespace POSPacUploader.OperationControl.Operations
                 }
             }
 
-            posbat.POSBatch.Project.Export = new Export[pOSBatGenerationParams.Parameters?.Export?.Length ?? 2];            
-            POSPacUploader.POSBatFileGeneration.Models.Export[] exports = pOSBatGenerationParams.Parameters?.Export;
+            posbat.POSBatch.Project.Export = new Export[posbatGenerationParams.Parameters?.Export?.Length ?? 2];            
+            POSPacUploader.POSBatFileGeneration.Models.Export[] exports = posbatGenerationParams.Parameters?.Export;
             if (exports != null) {
                 for (int i = 0; i < exports.Length; ++i) {
                     POSPacUploader.POSBatFileGeneration.Models.Export custom_inputs = exports[i];
@@ -345,8 +345,8 @@ namespace POSPacUploader.OperationControl.Operations
                 xmlText = xmlText.Replace("utf-16", "utf-8");
             }
 
-            _operationWorkflowInteractor.GetFileHandler().WriteContentsToFile(Path.Combine(pOSBatGenerationParams.ProjectDirectory, pOSBatGenerationParams.ProjectName + ".posbat"), xmlText);
-            _operationWorkflowInteractor.SetPOSBatPath(Path.Combine(pOSBatGenerationParams.ProjectDirectory, pOSBatGenerationParams.ProjectName + ".posbat"));
+            _operationWorkflowInteractor.GetFileHandler().WriteContentsToFile(Path.Combine(posbatGenerationParams.ProjectDirectory, posbatGenerationParams.ProjectName + ".posbat"), xmlText);
+            _operationWorkflowInteractor.SetPOSBatPath(Path.Combine(posbatGenerationParams.ProjectDirectory, posbatGenerationParams.ProjectName + ".posbat"));
             return new OperationCompletedResultArgs {
                 ShouldUpdateStatus = true,
                 StatusCode = OperationStatusCode.OPERATION_STATUS_CODE_POSBAT_GENERATION_SUCCEEDED,
@@ -359,11 +359,11 @@ namespace POSPacUploader.OperationControl.Operations
                 return "GNSSOnly";
             } else if (gnssMode.Equals("GNSS_INERTIAL")) {
                 switch (processingMode) {
-                    case "INFUSION_SMART_BASE":
+                    case ApplicationConstants.PROCESSING_MODE_SMART_BASE:
                         return "INFusion_SmartBase";
-                    case "INFUSION_SINGLE_BASE":
+                    case ApplicationConstants.PROCESSING_MODE_SINGLE_BASE:
                         return "INFusion_SingleBase";
-                    case "INFUSION_PPRTX":
+                    case ApplicationConstants.PROCESSING_MODE_PPRTX:
                         return "INFusion_PPRTX";
                 }
             }
@@ -373,11 +373,11 @@ namespace POSPacUploader.OperationControl.Operations
         private string GetGNSSNavTypeForPOSBat(string processingMode, string gnssMode) {
             if (gnssMode.Equals("GNSS_ONLY")) {
                 switch (processingMode) {
-                    case "INFUSION_SMART_BASE":
+                    case ApplicationConstants.PROCESSING_MODE_SMART_BASE:
                         return "POSGNSS2_SmartBase";
-                    case "INFUSION_SINGLE_BASE":
+                    case ApplicationConstants.PROCESSING_MODE_SINGLE_BASE:
                         return "POSGNSS2_SingleBase";
-                    case "INFUSION_PPRTX":
+                    case ApplicationConstants.PROCESSING_MODE_PPRTX:
                         return "POSGNSS2_PPRTX";
                 }
             } else if (gnssMode.Equals("GNSS_INERTIAL")) {
