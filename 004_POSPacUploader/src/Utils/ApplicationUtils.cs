@@ -22,7 +22,7 @@ namespace POSPacUploader.Utils
 		/// <returns>The current timestamp string - in UTC time.</returns>
 		public static string GetCurrentTimestampString()
 		{
-			return DateTime.UtcNow.ToString("yyyyMMddHHmmss");
+			return DateTime.UtcNow.ToString(ApplicationConstants.FILENAME_TIMESTAMP_FORMAT);
 		}
 
 		/// <summary>
@@ -43,7 +43,7 @@ namespace POSPacUploader.Utils
 
 		public static string getTypeAsString(dynamic type)
 		{
-			return type.GetType().Name.ToString ();
+			return type.GetType().Name;
 		}
 	}
 }
