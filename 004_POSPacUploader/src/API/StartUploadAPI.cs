@@ -182,8 +182,7 @@ namespace POSPacUploader.API
         private string modifyPath(string originalPath, string newPath)
         {
             string fileName = Path.GetFileName(originalPath);
-            string updatedPath = newPath + fileName;
-            return updatedPath;
+            return newPath + fileName;
         }
 
         public HttpResponse performMultipartUpload(IRestClient restClient, string filePath, FileUrlDetails fileInfo, string accessToken)

@@ -30,8 +30,7 @@ namespace POSPacUploader.OperationControl
             try
             {
                 string cmdLineOptionsType = ApplicationUtils.getTypeAsString(options);
-                IOperationWorkflow workflow = WorkflowOptionsMapper[cmdLineOptionsType]().ReturnOperationWorkflow(options);
-                return workflow;
+                return WorkflowOptionsMapper[cmdLineOptionsType]().ReturnOperationWorkflow(options);
             }
             catch(Exception e)
             {

@@ -240,7 +240,7 @@ namespace POSDec.Items.Groups
             {
                 int processingIterator = 0;
 
-                this.Time1 = BitConverter.ToDouble(timeAndDistanceData, processingIterator); ;
+                this.Time1 = BitConverter.ToDouble(timeAndDistanceData, processingIterator);
                 processingIterator += sizeof(Double);
 
                 this.Time2 = BitConverter.ToDouble(timeAndDistanceData, processingIterator);
