@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Text;
 
 namespace POSPacUploader
 {
@@ -40,26 +39,24 @@ namespace POSPacUploader
             allSources.ForEach(item => sourceString = sourceString + item + ",");
             sourceString = sourceString.Substring(0, sourceString.Length - 1);
 
-            var builder = new StringBuilder(_instructionTemplate);
-            return builder.ToString().Replace("<SOURCE_ENTRIES>", sourceString);
+            return _instructionTemplate.Replace("<SOURCE_ENTRIES>", sourceString);
         }
 
         private List<string> GenerateSourcesJson(List<PosbatSource> sources)
         {
-            var SourceList = new List<string>();
+            var sourceList = new List<string>();
             foreach (var source in sources)
             {
-                var sourceItem = new StringBuilder(_sourceTemplate)
-                                        .ToString()
+                var sourceItem = _sourceTemplate
                                         .Replace("<SOURCE_ABSOLUTE_PATH>", source.AbsolutePath)
                                         .Replace("<SOURCE_PATH>", source.SourcePath)
                                         .Replace("<DATA_GROUPS>", source.Datagroup)
                                         .Replace("<FILE_EXTENSION>", source.Extension);
 
-                SourceList.Add(sourceItem);
+                sourceList.Add(sourceItem);
             }
 
-            return SourceList;
+            return sourceList;
         }
 
         private List<PosbatSource> ProcessPospacDataFolder(Posbat posbat, string posbatPath)
