@@ -56,7 +56,7 @@ namespace POSPacUploader
                 var isExtractOnly = !_operationWorkflowInteractor.IsRTXMode() && _operationWorkflowInteractor.IsExtractOnly();
                 var positionfileParseResult = _operationWorkflowInteractor.GetPositionFileParseResult();
 
-                Chargeables Data = new Chargeables()
+                Chargeables chargeables = new Chargeables()
                 {
                     IsLidarQc = posbatData.POSBatch.Project?.Lidar?.Length > 0
                 };
@@ -78,7 +78,7 @@ namespace POSPacUploader
                                 Longitude = positionfileParseResult?.MissionLocation?.Longitude,
                                 Altitude = positionfileParseResult?.MissionLocation?.Altitude
                             },
-                            Chargeables = Data
+                            Chargeables = chargeables
                         };
                 APIResult<UpdateProjectResult> result = _operationWorkflowInteractor.GetUpdateProjectAPI().UpdateProject(new RestClient(), accessToken, projectId, updateProjectParams);
 
