@@ -76,9 +76,9 @@ namespace POSPacUploader.API
             XmlNode kernelList = doc.SelectSingleNode("/Batch/Project/Kernel");
             if (kernelList != null)
             {
-                if (kernelList.InnerText != "Mission 1")
+                if (kernelList.InnerText != ApplicationConstants.RESULT_MISSION_FOLDER_NAME)
                 {
-                    kernelList.InnerText = "Mission 1";
+                    kernelList.InnerText = ApplicationConstants.RESULT_MISSION_FOLDER_NAME;
                 }
             }
 

@@ -13,7 +13,7 @@ namespace POSPacUploader.CommandLineInputHandling
         [Option('t', HelpText = "token", Required = true, SetName = "token")]
         public string Token { get; set; }
 
-        [Option('o', HelpText = "Output JSON folder path", Default = "default-output-folder")]
+        [Option('o', HelpText = "Output JSON folder path", Default = ApplicationConstants.DEFAULT_OUTPUT_FOLDER)]
         public string OutputFolderPath { get; set; }
     }
 }

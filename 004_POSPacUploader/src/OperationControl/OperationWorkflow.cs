@@ -84,7 +84,7 @@ namespace POSPacUploader.OperationControl
                 Status = args.StatusCode.ToString().Replace("OPERATION_STATUS_CODE_", ""),
                 Message = args.Message
             };
-            string outputFileName = "results_" + _operationRequestTimeStamp + ".json";
+            string outputFileName = "results_" + _operationRequestTimeStamp + ApplicationConstants.JSON_FILE_EXTENSION;
             WriteResultContent(resultObject, outputFileName);
             if (!(_operationWorkflowInteractor.GetQuietModeUserPreference()))
             {

@@ -24,7 +24,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
             if (workflowOptions.ProjectID == null || workflowOptions.DownloadPath == null || workflowOptions.OutputFolderPath == null)
                 throw new ArgumentNullException("ProjectId or Download path or OutputFolderPath is null");
 
-            if (workflowOptions.OutputFolderPath.Equals("default-output-folder"))
+            if (workflowOptions.OutputFolderPath.Equals(ApplicationConstants.DEFAULT_OUTPUT_FOLDER))
                 workflowOptions.OutputFolderPath = null;
 
             _operationWorkflowInteractor = new OperationWorkflowInteractor();
@@ -54,7 +54,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
                 Data = data
             };
 
-            WriteResultContent(output, "results_" + _operationRequestTimeStamp + ".json");
+            WriteResultContent(output, "results_" + _operationRequestTimeStamp + ApplicationConstants.JSON_FILE_EXTENSION);
         }
 
         public override void CleanUpWorkspace()

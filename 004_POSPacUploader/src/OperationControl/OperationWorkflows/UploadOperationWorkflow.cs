@@ -38,7 +38,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
                 }
             }
 
-            if (workflowOptions.OutputFolderPath.Equals("default-output-folder"))
+            if (workflowOptions.OutputFolderPath.Equals(ApplicationConstants.DEFAULT_OUTPUT_FOLDER))
                 workflowOptions.OutputFolderPath = Path.GetDirectoryName(workflowOptions.OutputFolderPath);
 
             Models.UploadOperationWorkflowParams workflowParams = new Models.UploadOperationWorkflowParams
@@ -61,7 +61,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
             {
                 ProjectId = this._operationWorkflowInteractor.GetProjectID(),
                 AccessToken = this._operationWorkflowInteractor.GetAccessToken(),
-                ProjectStatus = "FINISH_UPLOAD_SUCCEEDED"
+                ProjectStatus = ApplicationConstants.OPERATION_UPLOAD_SUCCEEDED_STATUS
             };
 
             OutputResultObject output = new OutputResultObject()
@@ -71,7 +71,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
                 Data = data
             };
 
-            WriteResultContent(output, "results_" + this._operationRequestTimeStamp + ".json");
+            WriteResultContent(output, "results_" + this._operationRequestTimeStamp + ApplicationConstants.JSON_FILE_EXTENSION);
         }
 
         public override void UpdateProjectStatus(OperationStatusCode currentProjectStatus)
@@ -104,7 +104,7 @@ namespace POSPacUploader.OperationControl.OperationWorkflows
                 if (_operationWorkflowInteractor.GetProjectID() != null && inputDataSetPath != null)
                 {
                     // Delete "<project_id> - Extracted" folder
-                    filesToDelete.Add(System.IO.Path.Combine(inputDataSetPath, _operationWorkflowInteractor.GetProjectID() + " - Extracted"));
+                    filesToDelete.Add(System.IO.Path.Combine(inputDataSetPath, _operationWorkflowInteractor.GetProjectID() + ApplicationConstants.DATASET_FOLDER_SUFFIX));
                 }
 
                 // check for the need to clear the input dataset folder

@@ -20,7 +20,7 @@ namespace POSPacUploader.OperationControl.Operations
         // Excludes execution read only dir & execution write dir
         private Dictionary<string, Dictionary<string, List<string>>> _exclusionList = new Dictionary<string, Dictionary<string, List<string>>>
         {
-            {"executionData", new Dictionary<string, List<string>>{ { "Files", new List<string>{"dataocean_write.tar.gz", "dataocean_read_directory.tar.gz"} } } }
+            {ApplicationConstants.EXECUTION_DATASET_FOLDER_NAME, new Dictionary<string, List<string>>{ { "Files", new List<string>{"dataocean_write.tar.gz", "dataocean_read_directory.tar.gz"} } } }
         };
 
         public DownloadDatasetOperation(OperationWorkflow context)
@@ -51,7 +51,7 @@ namespace POSPacUploader.OperationControl.Operations
                 {
                     directoryPaths.Add(new DirectoryPathObject { DirectoryPath = datasetPaths.OutputDatasetPath });
                 }
-                if (currentProjectStatus == "EXECUTION_FAILED")
+                if (currentProjectStatus == ApplicationConstants.EXECUTION_FAILED)
                 {
                     directoryPaths.Add(new DirectoryPathObject { DirectoryPath = datasetPaths.ExecutionDatasetPath });
                 }
@@ -68,7 +68,7 @@ namespace POSPacUploader.OperationControl.Operations
                             MaxDegreeOfParallelism = 10
                         };
 
-                        System.Threading.Tasks.Parallel.ForEach(apiResult.Result.DirectoryContents, options,
+                        Parallel.ForEach(apiResult.Result.DirectoryContents, options,
                                 (browseContent, state) =>
                                 {
                                     DownloadFolderContents(browseContent.Items, CombineWithinFolder(rootDirectoryPath, browseContent.Name));
@@ -115,7 +115,7 @@ namespace POSPacUploader.OperationControl.Operations
                     MaxDegreeOfParallelism = 10
                 };
 
-                System.Threading.Tasks.Parallel.ForEach<FileDetails>(fileList.Files, options,
+                Parallel.ForEach<FileDetails>(fileList.Files, options,
                         (fileObject, state, index) =>
                         {
                             if (!_exclusionList.ContainsKey(Path.GetFileName(folderPath)) || !(_exclusionList.ContainsKey(Path.GetFileName(folderPath)) && _exclusionList[Path.GetFileName(folderPath)]["Files"].Contains(Path.GetFileName(fileObject.Path))))
@@ -135,7 +135,7 @@ namespace POSPacUploader.OperationControl.Operations
                     MaxDegreeOfParallelism = 10
                 };
 
-                System.Threading.Tasks.Parallel.ForEach(directoryList.Directories, options,
+                Parallel.ForEach(directoryList.Directories, options,
                         (directoryObject, state) =>
                         {
                             DownloadFolderContents(directoryObject.Items, CombineWithinFolder(folderPath, directoryObject.Name));

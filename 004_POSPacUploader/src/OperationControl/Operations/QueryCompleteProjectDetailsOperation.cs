@@ -39,7 +39,7 @@ namespace POSPacUploader.OperationControl.Operations
                     Directory.CreateDirectory(dirpath);
 
                     //save json
-                    string filename = Path.GetFileName(apiResult.Result.ProjectId + ".json");
+                    string filename = Path.GetFileName(apiResult.Result.ProjectId + ApplicationConstants.JSON_FILE_EXTENSION);
                     string jsonData = JsonConvert.SerializeObject(new CompleteProjectDetailsObject() { CompleteProjectDetails = apiResult.Result, SbetStats = this._operationWorkflowInteractor.GetSbetStats(), ProjectProcessingResults = this._operationWorkflowInteractor.GetProjectProcessingResult() }, Formatting.Indented);
                     File.WriteAllText(Path.Combine(dirpath, filename), jsonData);
                     Log.Instance.Info("Complete project details written to " + filename);

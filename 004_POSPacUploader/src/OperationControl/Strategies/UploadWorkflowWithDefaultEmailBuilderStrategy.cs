@@ -13,7 +13,7 @@ namespace POSPacUploader.OperationControl.Strategies
             {
                 property.SetValue(customEmailOptions, property.GetValue(options));
             }
-            customEmailOptions.NotificationEmail = "default-email";
+            customEmailOptions.NotificationEmail = ApplicationConstants.DEFAULT_CLIENT_EMAIL;
             return new UploadOperationWorkflow(customEmailOptions);
         }
     }

@@ -48,7 +48,7 @@ namespace POSPacUploader.OperationControl.TDUtils
 
         private PositionFileParseResult GetProjectDataFromT0XOutput(String tviewOutputXML)
         {
-            tviewOutputXML = tviewOutputXML.Substring(tviewOutputXML.IndexOf("<?xml"));
+            tviewOutputXML = tviewOutputXML.Substring(tviewOutputXML.IndexOf(ApplicationConstants.XML_DOCUMENT_STARTING));
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
             xmlDoc.LoadXml(tviewOutputXML);
