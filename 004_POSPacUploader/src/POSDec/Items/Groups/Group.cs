@@ -107,7 +107,7 @@ namespace POSDec.Items.Groups
                 case 3:
                     this.m_GroupData = new Group3();
                     return true;
-                //Group 4: Quarternions
+                //Group 4: Quaternions
                 case 4:
                     this.m_GroupData = new Group4();
                     return true;
